@@ -1,0 +1,15 @@
+/*
+ * Three scale options; Normal has value zero, so it is the default.
+ */
+using System.Drawing.Drawing2D;
+using System.Windows.Forms; 
+
+namespace Dratalin.Trend
+{
+	public enum AxisType
+	{
+		Normal,
+		Inverted, 
+		Log
+	}
+}

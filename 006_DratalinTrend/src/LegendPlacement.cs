@@ -1,0 +1,15 @@
+/*
+ * Three legend positions; Bottom has value zero, so it is the default.
+ */
+using System.Drawing.Drawing2D;
+using System.Windows.Forms; 
+
+namespace Dratalin.Trend
+{
+	public enum LegendPlacement
+	{
+		Bottom,
+		Right,
+		Left
+	}
+}
