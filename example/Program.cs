@@ -17,6 +17,7 @@ namespace Example
             Text = "Dratalin example";
             ClientSize = new Size(1000, 700);
             Controls.Add(panel);
+            AddMeters();
             AddInstruments();
             AddInputs();
             AddCharts();
@@ -24,6 +25,7 @@ namespace Example
             AddSerial();
         }
 
+        partial void AddMeters();
         partial void AddInstruments();
         partial void AddInputs();
         partial void AddCharts();
