@@ -51,8 +51,9 @@ namespace Dratalin.Tests
 
         SerialIn Listener(byte[] reply)
         {
-            File.WriteAllBytes(Path.Combine(dir, "reply"), reply);
-            Port("\"SYSTEM:sleep 0.5; cat " + Path.Combine(dir, "reply") + "; sleep 5\"");
+            string replyFile = Path.Combine(dir, "reply");
+            File.WriteAllBytes(replyFile, reply);
+            Port(reply.Length == 0 ? "SYSTEM:\"sleep 5\"" : "\"SYSTEM:sleep 0.5; cat " + replyFile + "; sleep 5\"");
             var serialIn = TrialNotice.Dismiss(() => new SerialIn());
             serialIn.CommPort = 7;
             serialIn.ReadTimeOut = 3000;
