@@ -39,7 +39,7 @@ namespace Dratalin.HMI
         // background
         protected Color m_OnColor = Color.LimeGreen;
         protected Color m_OffColor = Color.FromArgb(0, 64, 64);
-        protected Gradient m_BackgroundGradient = null;
+        protected Gradient m_BackgroundGradient;
 
         // values
         protected Resolution m_Resolution = Resolution.ThreeAndHalf;
