@@ -213,7 +213,7 @@ namespace Dratalin.HMI
 
                 // draw the shape
                 Pen p = new Pen(m_BorderColor);
-                if (m_Shape == Shape.Round)
+                if (m_Shape == Shape.Circular)
                 {
                     // round shape
                     // draw a shadow around the led

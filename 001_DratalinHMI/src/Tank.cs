@@ -1077,7 +1077,7 @@ namespace Dratalin.HMI
 		protected Int16 m_BorderSize = 1 ;
 		protected Color m_BackgroundGradientColor = Color.White;
 
-		protected Gradient m_BackgroundGradient = null;
+		protected Gradient m_BackgroundGradient = Gradient.None;
 
 		// Components for flicker-free-rendering...
 		protected bool m_repaint = true;	// Use to determine wether we need to render background all the time...

@@ -43,17 +43,17 @@ namespace Dratalin.HMI
 		protected Rectangle m_scaleRectangle = Rectangle.Empty;
 		protected Rectangle    m_barRectangle   = Rectangle.Empty;
 		protected Point        m_barPosition    = Point.Empty;
-		protected Gradient     m_barGradient    = null;
-		protected Gradient     m_barBackgroundGradient = null;
-		protected Gradient     m_lowAlarmGradient = null;
-		protected Gradient     m_highAlarmGradient = null;
+		protected Gradient     m_barGradient    = Gradient.None;
+		protected Gradient     m_barBackgroundGradient = Gradient.None;
+		protected Gradient     m_lowAlarmGradient = Gradient.None;
+		protected Gradient     m_highAlarmGradient = Gradient.None;
 		protected bool         m_QuickDrawMode   = false;
 		/// <summary>
 		/// Stays false until the control is resized away from 200x200 or the first paint forces the
 		/// 60x200 default size.
 		/// </summary>
 		protected bool         m_sizeInit        = false;
-		protected Gradient     m_BackgroundGradient = null;
+		protected Gradient     m_BackgroundGradient = Gradient.None;
 		/// <summary>
 		/// False only while a paint is limited to the bar and readout area. In that case the
 		/// background, border, caption and scale are not redrawn. OnPaint resets it to true at the
