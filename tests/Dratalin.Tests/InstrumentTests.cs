@@ -1,34 +1,15 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Dratalin.HMI;
 using Xunit;
+using static Dratalin.Tests.Paint;
 
 namespace Dratalin.Tests
 {
     /// <summary>Tank, Thermometer (AlarmedLinearScale), Led, TextDisplay and PieChart.</summary>
     public class InstrumentTests
     {
-        /// <summary>Paints the control into a bitmap through its own OnPaint, as the screen would.</summary>
-        static Bitmap Render(Control control)
-        {
-            var bitmap = new Bitmap(control.Width, control.Height);
-            using (var g = Graphics.FromImage(bitmap))
-                typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(control, new object[] { new PaintEventArgs(g, control.ClientRectangle) });
-            return bitmap;
-        }
-
-        static int Count(Bitmap bitmap, Color color)
-        {
-            int n = 0;
-            for (int x = 0; x < bitmap.Width; x++)
-                for (int y = 0; y < bitmap.Height; y++)
-                    if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb()) n++;
-            return n;
-        }
-
         class TankProbe : Tank
         {
             public string Shown { get { return GetDisplayValue(m_internalValue); } }
