@@ -16,8 +16,8 @@ namespace Dratalin.HMI
 		// Private variables
 		private		Int32			m_numberOfPoints;	// Number of data points
 		private		double[]		m_xValues;		// Array of X values to plot
-		private		Graph[]			m_yValues;		// Graphs containing a single array of Y values to be plotted per data series
-		private		Graph[]			m_GraphData;	// Used for design time implementation
+		private		Plot[]			m_yValues;		// Graphs containing a single array of Y values to be plotted per data series
+		private		Plot[]			m_GraphData;	// Used for design time implementation
 
 		// The controlling constructor
 		public XYGraph()
@@ -37,14 +37,14 @@ namespace Dratalin.HMI
 			m_yAxis.ControlRef = this;
 
 			// Create an empty Y values, which contain the data series to be plotted
-			m_yValues = new Graph[8];
-			m_GraphData = new Graph[8];
+			m_yValues = new Plot[8];
+			m_GraphData = new Plot[8];
 			for(int i = 0; i < 8; i++)
 			{
-				m_yValues[i] = new Graph();
+				m_yValues[i] = new Plot();
 				m_yValues[i].Color = c_DefaultColors[i];
 
-				m_GraphData[i] = new Graph();
+				m_GraphData[i] = new Plot();
 				m_GraphData[i].Color = c_DefaultColors[i];
 			}
 		}
@@ -216,7 +216,7 @@ namespace Dratalin.HMI
 									{
 										try
 										{
-											m_yValues[i].Y[j] = (double)(System.Convert.ChangeType(a.GetValue(i, j), TypeCode.Double, null));
+											m_yValues[i].Data[j] = (double)(System.Convert.ChangeType(a.GetValue(i, j), TypeCode.Double, null));
 										}
 										catch(Exception e)
 										{
@@ -243,7 +243,7 @@ namespace Dratalin.HMI
 								{
 									try
 									{
-										m_yValues[0].Y[i] = (double)(System.Convert.ChangeType(a.GetValue(i), TypeCode.Double, null));
+										m_yValues[0].Data[i] = (double)(System.Convert.ChangeType(a.GetValue(i), TypeCode.Double, null));
 									}
 									catch(Exception e)
 									{
@@ -313,7 +313,7 @@ namespace Dratalin.HMI
 										for(Int32 j = 0; j < m_plotCount; j++)
 										{
 											// Final value is used, as the first is the independent
-											m_yValues[j].Y[i] = (double)(System.Convert.ChangeType(a.GetValue(j + 1, i), TypeCode.Double, null));
+											m_yValues[j].Data[i] = (double)(System.Convert.ChangeType(a.GetValue(j + 1, i), TypeCode.Double, null));
 										}
 									}
 									catch(Exception e)
@@ -363,7 +363,7 @@ namespace Dratalin.HMI
 		/// This exposes the live series array itself. Assigning a new one replaces what is plotted
 		/// and repaints at once.
 		/// </summary>
-		public Graph[] Graphs
+		public Plot[] Graphs
 		{
 			get { return m_yValues; }
 			set	
@@ -426,7 +426,7 @@ namespace Dratalin.HMI
 							float y = plotRect.X + xPixelsPerUnit * ((float)m_xValues[0] - (float)m_xAxis.MinValue);
 							// Screen Y grows downward, so the scaled value is subtracted from the
 							// bottom edge.
-							float x = plotRect.Bottom - (yPixelsPerUnit * ((float)m_yValues[iArray].Y[0] - (float)m_yAxis.MinValue));
+							float x = plotRect.Bottom - (yPixelsPerUnit * ((float)m_yValues[iArray].Data[0] - (float)m_yAxis.MinValue));
 							Color penColor = m_yValues[iArray].Color;
 
 							// Now draw the lines
@@ -442,7 +442,7 @@ namespace Dratalin.HMI
 									Point xy1 = new Point((int)currentX, (int)currentY);
 									currentX = plotRect.X + xPixelsPerUnit * ((float)m_xValues[i] - (float)m_xAxis.MinValue);
 
-									currentY = plotRect.Bottom - (yPixelsPerUnit * ((float)m_yValues[iArray].Y[i] - (float)m_yAxis.MinValue));
+									currentY = plotRect.Bottom - (yPixelsPerUnit * ((float)m_yValues[iArray].Data[i] - (float)m_yAxis.MinValue));
 									Point xy2 = new Point((int)currentX, (int)currentY);
 
 									g.DrawLine(replacementPen, xy1.X, xy1.Y, xy2.X, xy2.Y);
@@ -488,8 +488,8 @@ namespace Dratalin.HMI
 					{
 						for(Int32 j = 0; j < m_numberOfPoints; j++)
 						{
-							minSearch = System.Math.Min(m_yValues[i].Y[j], minSearch);
-							maxSearch = System.Math.Max(m_yValues[i].Y[j], maxSearch);
+							minSearch = System.Math.Min(m_yValues[i].Data[j], minSearch);
+							maxSearch = System.Math.Max(m_yValues[i].Data[j], maxSearch);
 						}
 					}
 				}
