@@ -59,6 +59,13 @@ namespace Dratalin.HMI
 			set { m_caption = (value == null) ? String.Empty : value; Invalidate(); }
 		}
 
+		/// <summary>Which Y axis limits follow the data when painting.</summary>
+		public AutoScale AutoScale
+		{
+			get { return m_autoScale; }
+			set { m_autoScale = value; Invalidate(); }
+		}
+
 		public Color PlotBackground
 		{
 			get { return m_plotBackground; }
