@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
 using Dratalin.HMI;
 using Xunit;
 using static Dratalin.Tests.Paint;
@@ -48,6 +50,24 @@ namespace Dratalin.Tests
             Render(xy);
             Assert.Equal(1, xy.YAxis.MinValue, 6);
             Assert.Equal(13, xy.YAxis.MaxValue, 6);
+        }
+
+        [Fact]
+        public void StripChartClickOnXAxisTogglesHistory()
+        {
+            var chart = new StripChart { Size = new Size(240, 160), DisplaySize = 10, BufferSize = 50 };
+            for (int i = 0; i < 30; i++) chart.Value = (double)i;
+            Render(chart);
+            var axis = (Rectangle)typeof(BaseGraph).GetField("m_xAxisRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart);
+            var plot = (Rectangle)typeof(BaseGraph).GetField("m_plotRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart);
+            MethodInfo down = typeof(StripChart).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            System.Action<int, int> click = (x, y) => down.Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+            click(plot.X + plot.Width / 2, plot.Y + plot.Height / 2);
+            Assert.False(chart.HistoryMode);
+            click(axis.X + axis.Width / 2, axis.Y + axis.Height / 2);
+            Assert.True(chart.HistoryMode);
+            click(axis.X + axis.Width / 2, axis.Y + axis.Height / 2);
+            Assert.False(chart.HistoryMode);
         }
 
         [Fact]
