@@ -1,0 +1,81 @@
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Dratalin.HMI;
+using Xunit;
+using static Dratalin.Tests.Paint;
+
+namespace Dratalin.Tests
+{
+    public class ChartTests
+    {
+        [Fact]
+        public void BarChartDrawsBarsInSeriesColours()
+        {
+            var chart = new BarChart { Size = new Size(240, 160) };
+            chart.Value = new double[,] { { 0, 1, 2 }, { 2, 5, 3 }, { 4, 1, 6 } };
+            var bmp = Render(chart);
+            Assert.True(Count(bmp, Color.Red) > 200);
+            Assert.True(Count(bmp, Color.Blue) > 200);
+        }
+
+        [Fact]
+        public void StripChartDrawsAddedPoints()
+        {
+            var chart = new StripChart { Size = new Size(240, 160) };
+            for (int i = 0; i < 30; i++) chart.Value = (double)(i % 10);
+            Assert.True(Count(Render(chart), Color.Red) > 20);
+        }
+
+        [Fact]
+        public void XYGraphDrawsSeries()
+        {
+            var chart = new XYGraph { Size = new Size(240, 160) };
+            chart.XValues = new double[] { 0, 5, 10 };
+            chart.YValues = new double[] { 1, 9, 2 };
+            Assert.True(Count(Render(chart), Color.Red) > 20);
+        }
+
+        [Fact]
+        public void AutoScalingFitsTheData()
+        {
+            var bars = new BarChart { Size = new Size(240, 160), AutoScale = true };
+            bars.Value = new double[,] { { 0, 1 }, { 2, 12 } };
+            Render(bars);
+            Assert.Equal(13, bars.YAxis.MaxValue, 6);
+
+            var xy = new XYGraph { Size = new Size(240, 160), AutoScale = AutoScale.Both };
+            xy.XValues = new double[] { 0, 1 };
+            xy.YValues = new double[] { 2, 12 };
+            Render(xy);
+            Assert.Equal(1, xy.YAxis.MinValue, 6);
+            Assert.Equal(13, xy.YAxis.MaxValue, 6);
+        }
+
+        [Fact]
+        public void StripChartClickOnXAxisTogglesHistory()
+        {
+            var chart = new StripChart { Size = new Size(240, 160), DisplaySize = 10, BufferSize = 50 };
+            for (int i = 0; i < 30; i++) chart.Value = (double)i;
+            Render(chart);
+            var axis = (Rectangle)typeof(BaseGraph).GetField("m_xAxisRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart);
+            var plot = (Rectangle)typeof(BaseGraph).GetField("m_plotRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart);
+            MethodInfo down = typeof(StripChart).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            System.Action<int, int> click = (x, y) => down.Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+            click(plot.X + plot.Width / 2, plot.Y + plot.Height / 2);
+            Assert.False(chart.HistoryMode);
+            click(axis.X + axis.Width / 2, axis.Y + axis.Height / 2);
+            Assert.True(chart.HistoryMode);
+            click(axis.X + axis.Width / 2, axis.Y + axis.Height / 2);
+            Assert.False(chart.HistoryMode);
+        }
+
+        [Fact]
+        public void BarChartRejectsAnArrayWithoutSeries()
+        {
+            var bars = new BarChart();
+            bars.Value = new double[] { 1, 2 };
+            Assert.True(bars.ExceptionNotification.Flag);
+        }
+    }
+}
