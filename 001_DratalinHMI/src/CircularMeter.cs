@@ -1238,7 +1238,7 @@ namespace Dratalin.HMI
 			// Maps the value linearly onto the scale arc. Example: MinValue 0, MaxValue 100, value
 			// 25 gives percent 0.25, so degrees = 0.25 * Range + MinAngle. When MaxValue equals
 			// MinValue the divisor is zero and percent becomes NaN or infinity.
-			double percent = ( value - (double)_scale.minValue )/( ( double)(_scale.maxValue - _scale.minValue) );
+			double percent = ( value - (double)_scale.MinValue )/( ( double)(_scale.MaxValue - _scale.MinValue) );
 			float degrees = (float)percent*_scale.Range + _scale.MinAngle;
 
 			return _scale.DegreesToRadians(degrees);

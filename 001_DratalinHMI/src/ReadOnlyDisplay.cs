@@ -15,7 +15,6 @@ namespace Dratalin.HMI
 		protected Font m_font;
 		protected Color m_color;
 		protected int m_precision;
-		protected Rectangle m_rectangle;
 		#endregion
 		#region Designer Code
 		public ReadOnlyDisplay() : this(true, new Font("Arial", 8, FontStyle.Regular), Color.Black, 1)
@@ -28,7 +27,7 @@ namespace Dratalin.HMI
 			m_font = font;
 			m_color = color;
 			m_precision = precision;
-			m_rectangle = Rectangle.Empty;
+			Rectangle = Rectangle.Empty;
 		}
 		#endregion
 		#region Public Properties
@@ -76,14 +75,11 @@ namespace Dratalin.HMI
 		}
 
 		/// <summary>
-		/// Where the control last placed the display; Empty until it is laid out.
+		/// Where the control last placed the display; Empty until it is laid out. A field, so the
+		/// controls can move and size it in place.
 		/// </summary>
 		[Browsable(false)]
-		public Rectangle Rectangle
-		{
-			get { return m_rectangle; }
-			set { m_rectangle = value; }
-		}
+		public Rectangle Rectangle;
 		#endregion
 		#region Internal Methods
 		/// <summary>

@@ -38,6 +38,7 @@ namespace Dratalin.HMI
 		public RotaryMeter()
 		{
 			InitializeComponent();
+			m_scale.ControlRef = this;
 			m_caption.ControlRef = this;
 			m_displayValue.ControlRef = this;
 		}
