@@ -15,7 +15,7 @@ namespace Example
         MainForm()
         {
             Text = "Dratalin example";
-            ClientSize = new Size(1000, 700);
+            ClientSize = new Size(1200, 760);
             Controls.Add(panel);
             AddMeters();
             AddInstruments();

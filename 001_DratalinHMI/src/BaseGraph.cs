@@ -40,10 +40,14 @@ namespace Dratalin.HMI
 			m_yGrid.ControlRef = this;
 		}
 
-		/// <summary>Called by the axes and grids (through ViComponent) when a property changes.</summary>
+		/// <summary>
+		/// Called by the axes and grids (through ViComponent) when a property changes; the axis
+		/// limits that auto-scaling sets while painting ask for no second paint.
+		/// </summary>
 		public void SubComponentChanged(object sender)
 		{
-			Invalidate();
+			if (!m_bScaling)
+				Invalidate();
 		}
 
 		/// <summary>The last data error, or none.</summary>
