@@ -7,7 +7,7 @@ namespace Example
 {
     partial class MainForm
     {
-        /// <summary>001 charts: bars from an array, a strip chart fed with points, an XY series.</summary>
+        /// <summary>001 charts: bars from an array, a strip chart fed with a point every 0.2 s, an XY series.</summary>
         partial void AddCharts()
         {
             var bars = new BarChart { Size = new Size(260, 180), Caption = "Output" };
@@ -15,9 +15,13 @@ namespace Example
             Show("BarChart", bars);
 
             var strip = new StripChart { Size = new Size(260, 180), AutoScale = Dratalin.HMI.AutoScale.Both };
-            for (int i = 0; i < 60; i++)
-                strip.Value = 5 + 4 * Math.Sin(i / 6.0);
+            int n = 0;
+            for (; n < 60; n++)
+                strip.Value = 5 + 4 * Math.Sin(n / 6.0);
             Show("StripChart", strip);
+            // New points keep arriving, so the trace scrolls across the chart.
+            var feed = new Timer { Interval = 200, Enabled = true };
+            feed.Tick += (s, e) => strip.Value = 5 + 4 * Math.Sin(n++ / 6.0);
 
             var xy = new XYGraph { Size = new Size(260, 180) };
             var x = new double[20];

@@ -230,6 +230,7 @@ namespace Dratalin.HMI
 					}
 				}
 				// --> 
+				RunBlock();
 			}
 		}
 

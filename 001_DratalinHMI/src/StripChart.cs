@@ -733,6 +733,7 @@ namespace Dratalin.HMI {
                         // Moves the display window and rebuilds m_displayBuffer only when no error
                         // was recorded.
                         this.UpdateDisplayBuffer();
+                        this.RunBlock();
                     }
                     //
                     // recalculate indices

@@ -175,6 +175,7 @@ namespace Dratalin.HMI
 				}	// End if value is not null
 				else
 					m_exceptionNotification.Exception = new ArgumentException("XValues must not be null", "XValues");
+				RunBlock();
 			}
 		}
 		
@@ -261,6 +262,7 @@ namespace Dratalin.HMI
 				}	// End if I was passed a non-null value
 				else
 					m_exceptionNotification.Exception = new ArgumentException("YValues must not be null", "YValues");
+				RunBlock();
 			}
 		}
 
@@ -334,6 +336,7 @@ namespace Dratalin.HMI
 				}	// End if I was passed a non-null value
 				else
 					m_exceptionNotification.Exception = new ArgumentException("XYValues must not be null", "XYValues");
+				RunBlock();
 			}
 		}
 		

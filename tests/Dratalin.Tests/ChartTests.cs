@@ -52,6 +52,43 @@ namespace Dratalin.Tests
             Assert.Equal(13, xy.YAxis.MaxValue, 6);
         }
 
+        /// <summary>After the buffer has wrapped, the live window holds the newest 11 points (DisplaySize + 1), 89 to 99.</summary>
+        [Fact]
+        public void StripChartShowsTheNewestPointsAfterTheBufferWraps()
+        {
+            var chart = new StripChart { Size = new Size(240, 160), DisplaySize = 10, BufferSize = 50, AutoScale = AutoScale.Both };
+            for (int i = 0; i < 100; i++) chart.Value = (double)i;
+            Render(chart);
+            Assert.Equal(88, chart.YAxis.MinValue, 6);
+            Assert.Equal(100, chart.YAxis.MaxValue, 6);
+        }
+
+        /// <summary>A point added to a shown chart repaints it, so the trace moves on as data arrives.</summary>
+        [Fact]
+        public void StripChartRepaintsForEachNewPoint()
+        {
+            var chart = new StripChart { Size = new Size(240, 160) };
+            chart.CreateControl();
+            Render(chart);
+            int invalidated = 0;
+            chart.Invalidated += (s, e) => invalidated++;
+            chart.Value = 3.0;
+            Assert.Equal(1, invalidated);
+        }
+
+        /// <summary>The axis limits that auto-scaling sets while painting must not ask for another paint.</summary>
+        [Fact]
+        public void AutoScalingPaintsOnce()
+        {
+            var chart = new StripChart { Size = new Size(240, 160), AutoScale = AutoScale.Both };
+            chart.CreateControl();
+            for (int i = 0; i < 30; i++) chart.Value = (double)i;
+            int invalidated = 0;
+            chart.Invalidated += (s, e) => invalidated++;
+            Render(chart);
+            Assert.Equal(0, invalidated);
+        }
+
         [Fact]
         public void StripChartClickOnXAxisTogglesHistory()
         {
