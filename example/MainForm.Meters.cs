@@ -16,7 +16,7 @@ namespace Example
                 Size = new Size(180, 180), MaxValue = 100, MajorTickCount = 9, HighAlarmValue = 80,
                 HighAlarmEnable = true, Value = 42.0, CaptionText = "Pressure", CaptionVisible = true
             });
-            Show("RotaryMeter", new RotaryMeter { Size = new Size(90, 200), Orientation = Orientation.Vertical, Value = 37.0 });
+            Show("RotaryMeter", new RotaryMeter { Size = new Size(90, 200), Orientation = Orientation.Vertical, DisplayValue = { Visible = true }, Value = 37.0 });
         }
     }
 }
