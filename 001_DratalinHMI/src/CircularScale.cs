@@ -201,14 +201,7 @@ namespace Dratalin.HMI
 		/// </summary>
 		internal SizeF GetMaxLabelSizeF(Graphics g)
 		{
-			SizeF size = SizeF.Empty;
-			foreach (TickLabel tl in m_defaultLabels)
-			{
-				SizeF labelSize = GraphicsHelper.GetLabelSize(g, tl.Label, m_font);
-				size.Width = Math.Max(size.Width, labelSize.Width);
-				size.Height = Math.Max(size.Height, labelSize.Height);
-			}
-			return size;
+			return GraphicsHelper.GetMaxLabelSize(g, m_defaultLabels, m_font);
 		}
 
 		/// <summary>

@@ -44,6 +44,21 @@ namespace Dratalin.HMI
 			return g.MeasureString(label, font);
     }
 
+		/// <summary>
+		/// The width of the widest and the height of the tallest of the TickLabels, as measured.
+		/// </summary>
+		internal static SizeF GetMaxLabelSize(Graphics g, System.Collections.IEnumerable labels, Font font)
+		{
+			SizeF size = SizeF.Empty;
+			foreach (TickLabel tl in labels)
+			{
+				SizeF labelSize = GetLabelSize(g, tl.Label, font);
+				size.Width = System.Math.Max(size.Width, labelSize.Width);
+				size.Height = System.Math.Max(size.Height, labelSize.Height);
+			}
+			return size;
+		}
+
     /// <summary>
     /// Draws a string on a graphics context
     /// </summary>
