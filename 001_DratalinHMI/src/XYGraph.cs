@@ -166,6 +166,8 @@ namespace Dratalin.HMI
 						else
 							m_exceptionNotification.Exception = new ArgumentException("XValues must be an array", "XValues");
 					}
+					else
+						m_exceptionNotification.Exception = new ArgumentException("XValues must be an array", "XValues");
 					// The X axis is only configured when every element converted.
 					if(!m_exceptionNotification.Flag)
 					{
@@ -390,7 +392,7 @@ namespace Dratalin.HMI
 			// Clip it out
 			System.Drawing.Region r = g.Clip;
             Rectangle r2 = plotRect;
-			g.Clip = new Region(r2);
+			g.SetClip(r2);
 
 			// Fill the background with the correct color
 			Rectangle r3 = m_plotRectangle;
@@ -407,7 +409,7 @@ namespace Dratalin.HMI
 			plotRect.Inflate(-2, -2);
 			// Series are clipped to the inset area so traces cannot cover the border.
 			Rectangle r4 = new Rectangle(plotRect.X, plotRect.Y, plotRect.Width, plotRect.Height);
-			g.Clip = new Region(r4);
+			g.SetClip(r4);
 
 			if ((m_xValues != null) & (m_yValues != null))
 			{
@@ -457,13 +459,14 @@ namespace Dratalin.HMI
 			}
 
 			// Draw in the overlaps to make it look interesting
-			g.Clip = new Region(r2);
+			g.SetClip(r2);
 			Pen rectPen = new Pen(XAxis.TickLabelColor);
 			g.DrawRectangle(rectPen, r3);
 			rectPen.Dispose();
 
 			// Restore the clip
 			g.Clip = r;
+			r.Dispose();
 
 			// Store this to take care of the image in the design window
 			PlotRectangle = plotRect;	
@@ -499,7 +502,11 @@ namespace Dratalin.HMI
 
 				// Test for case where the min equals the max, i.e. horizontal line
 				Double Range = maxSearch - minSearch;
-				if(minSearch != maxSearch)
+				if(minSearch > maxSearch)
+				{
+					// No visible sample was found, so the axis keeps its limits
+				}
+				else if(minSearch != maxSearch)
 				{
 					// When the padded top of the data lies above the current axis minimum, the
 					// maximum is set before the minimum; otherwise the minimum goes first. Either
@@ -542,26 +549,26 @@ namespace Dratalin.HMI
 				else
 				{
 					// All visible samples share one non-zero value, so the padding is 10% of that
-					// value rather than of the range. Example: every sample at 5 gives an axis
-					// from 4.5 to 5.5.
-					if(maxSearch + .1 * maxSearch > m_yAxis.MinValue)
+					// value's size rather than of the range. Example: every sample at 5 gives an
+					// axis from 4.5 to 5.5, and at -5 one from -5.5 to -4.5.
+					if(maxSearch + .1 * System.Math.Abs(maxSearch) > m_yAxis.MinValue)
 					{
 						// Do the max first as you are moving in the positive direction
 						if ((m_autoScale == AutoScale.Max) || (m_autoScale == AutoScale.Both)) 
-							m_yAxis.MaxValue = maxSearch + .1 * maxSearch;
+							m_yAxis.MaxValue = maxSearch + .1 * System.Math.Abs(maxSearch);
 
 						// Now the minimum
 						if ((m_autoScale == AutoScale.Min) || (m_autoScale == AutoScale.Both))
-							m_yAxis.MinValue = minSearch - .1 * minSearch;
+							m_yAxis.MinValue = minSearch - .1 * System.Math.Abs(minSearch);
 					}
 					else
 					{
 						// Do the minimum first as you are moving in the negative direction
 						if ((m_autoScale == AutoScale.Min) || (m_autoScale == AutoScale.Both)) 
-							m_yAxis.MinValue = minSearch - .1 * minSearch;
+							m_yAxis.MinValue = minSearch - .1 * System.Math.Abs(minSearch);
 
 						if ((m_autoScale == AutoScale.Max) || (m_autoScale == AutoScale.Both))
-							m_yAxis.MaxValue = maxSearch + .1 * maxSearch;
+							m_yAxis.MaxValue = maxSearch + .1 * System.Math.Abs(maxSearch);
 					}
 				}
 
@@ -590,7 +597,11 @@ namespace Dratalin.HMI
 				}
 
 				// Test for case where the min equals the max, i.e. horizontal line
-				if(minSearch != maxSearch)
+				if(minSearch > maxSearch)
+				{
+					// No X values were loaded, so the axis keeps its limits
+				}
+				else if(minSearch != maxSearch)
 				{
 					if(maxSearch > m_xAxis.MinValue)
 					{
@@ -627,24 +638,24 @@ namespace Dratalin.HMI
 				}
 				else
 				{
-					if(maxSearch + .1 * maxSearch > m_xAxis.MinValue)
+					if(maxSearch + .1 * System.Math.Abs(maxSearch) > m_xAxis.MinValue)
 					{
 						// Do the max first as you are moving in the positive direction
 						if ((m_autoScale == AutoScale.Max) || (m_autoScale == AutoScale.Both)) 
-							m_xAxis.MaxValue = maxSearch + .1 * maxSearch;
+							m_xAxis.MaxValue = maxSearch + .1 * System.Math.Abs(maxSearch);
 
 						// Now the minimum
 						if ((m_autoScale == AutoScale.Min) || (m_autoScale == AutoScale.Both))
-							m_xAxis.MinValue = minSearch - .1 * minSearch;
+							m_xAxis.MinValue = minSearch - .1 * System.Math.Abs(minSearch);
 					}
 					else
 					{
 						// Do the minimum first as you are moving in the negative direction
 						if ((m_autoScale == AutoScale.Min) || (m_autoScale == AutoScale.Both)) 
-							m_xAxis.MinValue = minSearch - .1 * minSearch;
+							m_xAxis.MinValue = minSearch - .1 * System.Math.Abs(minSearch);
 
 						if ((m_autoScale == AutoScale.Max) || (m_autoScale == AutoScale.Both))
-							m_xAxis.MaxValue = maxSearch + .1 * maxSearch;
+							m_xAxis.MaxValue = maxSearch + .1 * System.Math.Abs(maxSearch);
 					}
 				}
 

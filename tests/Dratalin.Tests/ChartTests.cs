@@ -107,6 +107,31 @@ namespace Dratalin.Tests
             Assert.False(chart.HistoryMode);
         }
 
+        /// <summary>Data that all equal one negative value keeps it inside both axes.</summary>
+        [Fact]
+        public void AutoScalingFitsFlatNegativeData()
+        {
+            var xy = new XYGraph { Size = new Size(240, 160), AutoScale = AutoScale.Both };
+            xy.XValues = new double[] { -3, -3, -3 };
+            xy.YValues = new double[] { -5, -5, -5 };
+            Render(xy);
+            Assert.InRange(-5, xy.YAxis.MinValue + 0.1, xy.YAxis.MaxValue - 0.1);
+            Assert.InRange(-3, xy.XAxis.MinValue + 0.1, xy.XAxis.MaxValue - 0.1);
+        }
+
+        /// <summary>With every series hidden there is nothing to fit, so the axis keeps its limits.</summary>
+        [Fact]
+        public void AutoScalingKeepsTheAxisWithoutVisibleData()
+        {
+            var xy = new XYGraph { Size = new Size(240, 160), AutoScale = AutoScale.Both, YAxis = new ScrollableAxis(AxisPlacement.Left) };
+            xy.XValues = new double[] { 0, 1 };
+            xy.YValues = new double[] { 2, 12 };
+            xy.Graphs[0].Visible = false;
+            Render(xy);
+            Assert.Equal(-100, xy.YAxis.MinValue, 6);
+            Assert.Equal(0, xy.YAxis.MaxValue, 6);
+        }
+
         [Fact]
         public void BarChartRejectsAnArrayWithoutSeries()
         {
