@@ -208,6 +208,8 @@ namespace Dratalin.HMI
 							}
 							else
 							{
+								// The data kept from before stays drawn with its own series count
+								m_plotCount = (m_yValues == null) ? 0 : m_yValues.GetLength(0);
 								if(rank != 2)
 								{
 									m_exceptionNotification.Exception = new ArgumentException("Invalid number or columns in the array.", "Value");
@@ -359,7 +361,7 @@ namespace Dratalin.HMI
 			// The caller's clip is saved here and restored at the end.
 			Region oldRegion = g.Clip;
 			Rectangle newClip = new Rectangle(rc.X, rc.Y, rc.Width, rc.Height);
-			g.Clip = new Region(newClip);
+			g.SetClip(newClip);
 
 			Rectangle m_dRect = m_plotRectangle;
 			m_dRect.Inflate(-2, -2);
@@ -381,7 +383,7 @@ namespace Dratalin.HMI
 
 			// define the clipping area to exist exactly within the plot rectangle.
 			Rectangle rpdata = new Rectangle(rc.X, rc.Y, rc.Width, rc.Height);
-			g.Clip = new Region(rpdata);
+			g.SetClip(rpdata);
 
 			if(!(m_xValues == null | m_yValues == null) )
 			{
@@ -390,7 +392,7 @@ namespace Dratalin.HMI
 					// Convert data points from plot coordinates to screen coordinates
 					float barWidth = (rc.Right-rc.Left)/((float)(m_binCount*m_plotCount));
 					// Pixels per y unit; bar heights are measured up from the bottom edge, which
-					// matches the zero minimum set by autoscaling.
+					// stands for the axis minimum (zero when autoscaling).
 					float yCoefficient = (rc.Bottom-rc.Top)/((float)(m_yAxis.MaxValue - m_yAxis.MinValue));
 					float xBarPosition;
 					float yBarPosition;
@@ -400,19 +402,20 @@ namespace Dratalin.HMI
 					SolidBrush[] fillBrushes = new SolidBrush[m_plotCount];
 					Pen outlinePen = new Pen(Color.Black);
 
-					// create the array of brushes based on our specific color array
-					if(m_barColors != null)
+					// create the array of brushes based on our specific color array, used again
+					// from its start when there are more series than colors
+					if(m_barColors != null && m_barColors.Length > 0)
 					{
 						for(int j=0; j<m_plotCount; j++)
 						{
-							fillBrushes[j] = new SolidBrush(m_barColors[j]);
+							fillBrushes[j] = new SolidBrush(m_barColors[j % m_barColors.Length]);
 						}
 					}
 					else
 					{
 						for(int j=0; j<m_plotCount; j++)
 						{
-							fillBrushes[j] = new SolidBrush(c_DefaultColors[j]);
+							fillBrushes[j] = new SolidBrush(c_DefaultColors[j % c_DefaultColors.Length]);
 						}
 					}
 					
@@ -423,14 +426,14 @@ namespace Dratalin.HMI
 						for(int j=0; j<m_plotCount; j++)
 						{
 							xBarPosition = rc.X + barWidth * (j + i * m_plotCount);
-							yBarPosition = rc.Bottom - yCoefficient*((float)m_yValues[j, i]);
+							yBarPosition = rc.Bottom - yCoefficient*((float)(m_yValues[j, i] - m_yAxis.MinValue));
 							// Bars within 2 pixels of the bottom are lifted 2 pixels, and zero
 							// heights drawn as 1, so every bar stays visible.
 							if(((float)rc.Bottom - yBarPosition) <= 2f)
 							{
 								yBarPosition -= 2;
 							}
-							barHeight = yCoefficient*((float)m_yValues[j, i]);
+							barHeight = yCoefficient*((float)(m_yValues[j, i] - m_yAxis.MinValue));
 							if(barHeight == 0.0f)
 								barHeight = 1.0f;
 							g.FillRectangle(fillBrushes[j], (int)xBarPosition, (int)yBarPosition, (int)barWidth-1, (int)barHeight);
@@ -447,6 +450,7 @@ namespace Dratalin.HMI
 
 				// this needs to be reset since the function modifies the argument...
 			g.Clip = oldRegion;
+			oldRegion.Dispose();
 
 				// and this has to be recalcuated from scratch since the old one was inflated.
 			PlotRectangle = rc;

@@ -107,6 +107,27 @@ namespace Dratalin.Tests
             Assert.False(chart.HistoryMode);
         }
 
+        /// <summary>Bars rise from the axis minimum: with the Y axis from 5 to 10, bars at 7.5 fill half the plot.</summary>
+        [Fact]
+        public void BarChartMeasuresBarsFromTheAxisMinimum()
+        {
+            var bars = new BarChart { Size = new Size(240, 160) };
+            bars.YAxis.MinValue = 5;
+            bars.Value = new double[,] { { 0, 1 }, { 7.5, 7.5 } };
+            var bmp = Render(bars);
+            double red = Count(bmp, Color.Red), white = Count(bmp, Color.White);
+            Assert.InRange(red / (red + white), 0.4, 0.6);
+        }
+
+        /// <summary>Fewer bar colours than series: the colours are used again, and every series is drawn.</summary>
+        [Fact]
+        public void BarChartDrawsMoreSeriesThanColours()
+        {
+            var bars = new BarChart { Size = new Size(240, 160), BarColors = new[] { Color.Lime } };
+            bars.Value = new double[,] { { 0, 1 }, { 2, 5 }, { 4, 1 } };
+            Assert.True(Count(Render(bars), Color.Lime) > 400);
+        }
+
         /// <summary>Data that all equal one negative value keeps it inside both axes.</summary>
         [Fact]
         public void AutoScalingFitsFlatNegativeData()
