@@ -257,6 +257,7 @@ namespace Dratalin.HMI {
                 // +--+----------------------------------------------------------------+
 
                 this.m_exceptionNotification.Clear();
+                int plotCount = this.m_plotCount;
                 // Set by the date-time paths, where m_startIndex may reach m_bufferSize and is
                 // wrapped at the start of the next call instead of at the end of this one, so
                 // m_dateStartIndex keeps the unwrapped value.
@@ -734,6 +735,12 @@ namespace Dratalin.HMI {
                         // was recorded.
                         this.UpdateDisplayBuffer();
                         this.RunBlock();
+                    }
+                    else {
+                        // A failed assignment counts no samples and keeps the plot count that the
+                        // display buffer was built with.
+                        this.m_plotCount = plotCount;
+                        this.m_sampleCount = 0;
                     }
                     //
                     // recalculate indices
@@ -1347,7 +1354,7 @@ namespace Dratalin.HMI {
             //
             Region rOutside = g.Clip;
             Rectangle cRect = plotRectangle;
-            g.Clip = new Region(cRect);
+            g.SetClip(cRect);
             //
             // draw the plot background and border
             //
@@ -1365,7 +1372,7 @@ namespace Dratalin.HMI {
             plotRectangle.Inflate(-2,-2);
             Rectangle plotClipRectangle = new Rectangle(plotRectangle.X,
                 plotRectangle.Y, plotRectangle.Width, plotRectangle.Height);
-            g.Clip = new Region(plotClipRectangle);
+            g.SetClip(plotClipRectangle);
             //
             // draw the signal. Note how the data is checked to see if the
             // plot actually should be drawn first
@@ -1431,6 +1438,7 @@ namespace Dratalin.HMI {
             g.DrawRectangle(bp, plotBack);
             bp.Dispose();
             g.Clip = rOutside;
+            rOutside.Dispose();
             // The inset rectangle is written back to PlotRectangle.
             this.PlotRectangle = plotRectangle;
         }
@@ -1478,7 +1486,10 @@ namespace Dratalin.HMI {
                 double delta = dvalMax - dvalMin;
                 // A range with spread pads 10 % of the span on the side or sides being scaled:
                 // values from 20 to 70 give 15 to 75 under AutoScale.Both.
-                if (Math.Abs(delta) > 0) {
+                if (dvalMin > dvalMax) {
+                    // no visible sample, so the axis keeps its limits
+                }
+                else if (Math.Abs(delta) > 0) {
                     if ((this.m_autoScale == AutoScale.Max) ||
                         (this.m_autoScale == AutoScale.Both)) {
                         this.m_yAxis.MaxValue = dvalMax + 0.1 * (delta);
@@ -1502,11 +1513,11 @@ namespace Dratalin.HMI {
                     else {
                         if ((this.m_autoScale == AutoScale.Max) ||
                             (this.m_autoScale == AutoScale.Both)) {
-                            this.m_yAxis.MaxValue = dvalMax + 0.1 * (dvalMax);
+                            this.m_yAxis.MaxValue = dvalMax + 0.1 * Math.Abs(dvalMax);
                         }
                         if ((this.m_autoScale == AutoScale.Min) ||
                             (this.m_autoScale == AutoScale.Both)) {
-                            this.m_yAxis.MinValue = dvalMin - 0.1 * (dvalMin);
+                            this.m_yAxis.MinValue = dvalMin - 0.1 * Math.Abs(dvalMin);
                         }
                     }
                 }
