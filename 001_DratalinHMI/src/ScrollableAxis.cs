@@ -188,7 +188,7 @@ namespace Dratalin.HMI
 					if (labelRectangle.Left < rc.Left)
 					{
 						// A label pushed against an edge is drawn unaligned at the edge; one that
-						// fits is not drawn at all.
+						// fits is centered on its tick.
 						labelRectangle.Offset(rc.Left - labelRectangle.Left, 0);
 						GraphicsHelper.DrawString(g,
 							label,
@@ -197,10 +197,18 @@ namespace Dratalin.HMI
 							labelRectangle.X,
 							labelRectangle.Y);
 					}
-					if (labelRectangle.Right > rc.Right)
+					else if (labelRectangle.Right > rc.Right)
 					{
 						labelRectangle.Offset(rc.Right - labelRectangle.Right, 0);
 						GraphicsHelper.DrawStringRight(g, 
+							sb, 
+							labelRectangle, 
+							label, 
+							m_font);
+					}
+					else
+					{
+						GraphicsHelper.DrawStringCenter(g, 
 							sb, 
 							labelRectangle, 
 							label, 

@@ -153,6 +153,22 @@ namespace Dratalin.Tests
             Assert.Equal(0, xy.YAxis.MaxValue, 6);
         }
 
+        /// <summary>Before data arrives the strip chart's X axis labels its ticks, the ones inside the strip too.</summary>
+        [Fact]
+        public void StripChartAxisLabelsTheMiddleTick()
+        {
+            var chart = new StripChart { Size = new Size(240, 160) };
+            chart.XAxis.MinValue = -50;
+            chart.XAxis.MaxValue = 50;
+            var bmp = Render(chart);
+            var axis = (Rectangle)typeof(BaseGraph).GetField("m_xAxisRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart);
+            int dark = 0;
+            for (int x = axis.X + axis.Width / 3; x < axis.X + 2 * axis.Width / 3; x++)
+                for (int y = axis.Y + axis.Height / 2 + 2; y < axis.Bottom; y++)
+                    if (bmp.GetPixel(x, y).GetBrightness() < 0.4) dark++;
+            Assert.True(dark > 5);
+        }
+
         [Fact]
         public void BarChartRejectsAnArrayWithoutSeries()
         {
