@@ -560,6 +560,7 @@ namespace Dratalin.HMI
 				}
 
 				sb.Dispose();
+				f.Dispose();
 			}
 		}
 
@@ -583,12 +584,15 @@ namespace Dratalin.HMI
 				Rectangle strRect = new Rectangle(rc.X, rc.Y + 2*letterHeight, rc.Width, (int) (1.1*letterHeight));
 				float hOffset = (strRect.Width - stringSize.Width)/2;
 
+				SolidBrush sb = new SolidBrush(TickLabelColor);
 				GraphicsHelper.DrawString(g,
 					m_units,
 					f,
-					new SolidBrush(TickLabelColor),
+					sb,
 					strRect.X + hOffset - 1,
 					strRect.Y);
+				sb.Dispose();
+				f.Dispose();
 			}
 		}
 
@@ -681,7 +685,7 @@ namespace Dratalin.HMI
 				// The last label is pulled back inside rc and right-aligned instead of centered.
 				if (labelRectangle.Right > rc.Right)
 				{
-					labelRectangle.Offset((rc.Right - labelRectangle.Right) + 5, 0);
+					labelRectangle.Offset(rc.Right - labelRectangle.Right, 0);
 					GraphicsHelper.DrawStringRight(g, 
 						sb, 
 						labelRectangle, 

@@ -38,8 +38,8 @@ namespace Dratalin.HMI
 			// of 0, which the Font constructor rejects.
 			if (m_fontRatio != 1.0) 
 			{
-				Font scaledFont = new Font(font.Name, font.Size * m_fontRatio, font.Style);
-				return g.MeasureString(label, scaledFont);
+				using (Font scaledFont = new Font(font.Name, font.Size * m_fontRatio, font.Style))
+					return g.MeasureString(label, scaledFont);
 			}
 			return g.MeasureString(label, font);
     }
@@ -78,8 +78,8 @@ namespace Dratalin.HMI
     {
 			if (m_fontRatio != 1.0) 
 			{
-				Font scaledFont = new Font(font.Name, font.Size * m_fontRatio, font.Style);
-				g.DrawString(str, scaledFont, brush, x, y);
+				using (Font scaledFont = new Font(font.Name, font.Size * m_fontRatio, font.Style))
+					g.DrawString(str, scaledFont, brush, x, y);
 			} 
 			else 
 			{
@@ -101,6 +101,7 @@ namespace Dratalin.HMI
 				// measured width; text wider than the rectangle starts left of rect.X.
 				float x = (float) rect.X + (rect.Width - g.MeasureString(str, scaledFont).Width);
 				g.DrawString(str, scaledFont, brush, x, rect.Y);
+				scaledFont.Dispose();
 			} 
 			else 
 			{
@@ -123,6 +124,7 @@ namespace Dratalin.HMI
 				// 10 + 30 = 40; only X is adjusted, and Y stays at the rectangle top.
 				float x = (float) rect.X + (rect.Width - g.MeasureString(str, scaledFont).Width) / 2;
 				g.DrawString(str, scaledFont, brush, x, rect.Y);
+				scaledFont.Dispose();
 			} 
 			else 
 			{
