@@ -83,8 +83,7 @@ namespace Dratalin.HMI {
 		///<summary>Y axis index (0 or 1)</summary>
 		public int YAxisIndex {
 			get { return m_yIndex; }
-			// The setter stores 0 whatever value is given.
-			set { m_yIndex = 0; }
+			set { m_yIndex = value; }
 		}
 
 		///<summary>Plot data buffer max size</summary>
