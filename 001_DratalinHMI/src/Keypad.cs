@@ -216,12 +216,16 @@ namespace Dratalin.HMI
 				// BorderShadowColor.
 				if (m_BorderStyle != BorderStyle.None)
 				{
+					sb.Dispose();
 					sb = new SolidBrush(m_BorderColor);
 					g.FillRectangle(sb, r.Left, r.Top, r.Width, m_BorderSize);
 					g.FillRectangle(sb, r.Left, r.Top, m_BorderSize, r.Height);
 
 					if (m_BorderStyle == BorderStyle.Fixed3D)
+					{
+						sb.Dispose();
 						sb = new SolidBrush(m_BorderShadowColor);
+					}
 
 					g.FillRectangle(sb, r.Left, r.Bottom - m_BorderSize, r.Width, m_BorderSize);
 					g.FillRectangle(sb, r.Right - m_BorderSize, r.Top + m_BorderSize, m_BorderSize, r.Height - m_BorderSize);
@@ -232,6 +236,7 @@ namespace Dratalin.HMI
 			catch
 			{
 				// Any drawing failure leaves the control filled with BackColor.
+				sb.Dispose();
 				sb = new SolidBrush(this.BackColor);
 				g.FillRectangle(sb, this.ClientRectangle);
 			}

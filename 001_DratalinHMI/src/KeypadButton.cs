@@ -332,6 +332,7 @@ namespace Dratalin.HMI
 				points[3].Y = rcSwitch.Bottom;
 				g.FillPolygon(br, points);
 
+				br.Dispose();
 				if (!val)
 					br = new SolidBrush(m_BorderShadowColor);
 				else
@@ -363,6 +364,7 @@ namespace Dratalin.HMI
 				rcSwitch.Offset((int)m_BorderSize,(int)m_BorderSize);
 				rcSwitch.Height -= 2*m_BorderSize; 
 				rcSwitch.Width -= 2*m_BorderSize;
+				br.Dispose();
 				if (val)
 				{
 					br = new SolidBrush(m_SwitchOnColor);
@@ -439,7 +441,7 @@ namespace Dratalin.HMI
 					if(m_ImageAlignment == Alignment.Right && (rcSwitch.Right-x)<= imageButton.Width)
 					{
 						x = rcSwitch.Right-imageButton.Width;
-						textWidth = x;
+						textWidth = x-textLeft;
 					}
 
 					if (m_Transparent)
@@ -459,12 +461,15 @@ namespace Dratalin.HMI
 							Bitmap bmp = new Bitmap(imageButton);
 							imageButton = bmp;
 							g.DrawImage(imageButton,imageRectangle, 0,0,imageButton.Width, imageButton.Height, GraphicsUnit.Pixel, IA);
+							bmp.Dispose();
 						}
+						IA.Dispose();
 					}
 					else
 						g.DrawImage(imageButton, x, y);
 				}
 
+				br.Dispose();
 				if (Enabled)
 					br = new SolidBrush(this.ForeColor);
 				else
@@ -488,7 +493,7 @@ namespace Dratalin.HMI
 					{
 						// An average character width is used to cut the tail, e.g. width 120, room
 						// 80, 12 chars gives 10 per char and 40/10+1 = 5 chars removed.
-						int charRemove = ((width-textWidth)/(width/buttonText.Length))+1;
+						int charRemove = System.Math.Min(((width-textWidth)/(width/buttonText.Length))+1, buttonText.Length);
 						buttonText = buttonText.Remove(buttonText.Length-charRemove,charRemove);
 						GraphicsHelper.DrawStringCenter(g, br, rcSwitch, buttonText, f);
 					}
@@ -500,7 +505,7 @@ namespace Dratalin.HMI
 						// kept on one line.
 						if((GraphicsHelper.GetLabelSize(g, sText1, f).Width > textWidth) || (GraphicsHelper.GetLabelSize(g, sText2, f).Width > textWidth))
 						{
-							int charRemove = ((width-textWidth)/(width/buttonText.Length))+1;
+							int charRemove = System.Math.Min(((width-textWidth)/(width/buttonText.Length))+1, buttonText.Length);
 							buttonText = buttonText.Remove(buttonText.Length-charRemove,charRemove);
 							GraphicsHelper.DrawStringCenter(g, br, rcSwitch, buttonText, f);
 						}

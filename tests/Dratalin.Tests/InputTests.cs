@@ -51,6 +51,29 @@ namespace Dratalin.Tests
         }
 
         [Fact]
+        public void KeypadButtonCentersItsTextLeftOfARightImage()
+        {
+            var image = new Bitmap(40, 30);
+            using (var g = Graphics.FromImage(image))
+                g.Clear(Color.Blue);
+            // The face is 102..178 inside the border; the 40 wide image leaves no margin and starts at 138.
+            var button = new KeypadButton("ABC", Color.White, Color.Gray, 2) { ImageButtonUp = image, ImageAlignment = Alignment.Right, Transparent = false, ForeColor = Color.Red };
+            button.Resize(new Rectangle(100, 10, 80, 40));
+            var drawn = new Bitmap(190, 60);
+            using (var g = Graphics.FromImage(drawn))
+                button.Draw(g);
+            int left = 0, right = 0;
+            for (int x = 0; x < drawn.Width; x++)
+                for (int y = 0; y < drawn.Height; y++)
+                    if (drawn.GetPixel(x, y).ToArgb() == Color.Red.ToArgb())
+                    {
+                        if (x < 138) left++; else right++;
+                    }
+            Assert.True(left > 0);
+            Assert.Equal(0, right);
+        }
+
+        [Fact]
         public void CheckBoxClickTogglesAndRaisesBothEvents()
         {
             var box = TrialNotice.Dismiss(() => new MwCheckBox());
