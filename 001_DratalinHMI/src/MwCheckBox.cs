@@ -555,6 +555,7 @@ namespace Dratalin.HMI
                 else  // standard drawing
                 {
                     // fill check box
+                    brush.Dispose();
                     if (this.Enabled)
                         brush = new SolidBrush(Color.White);
                     else
@@ -573,19 +574,23 @@ namespace Dratalin.HMI
                     g.DrawLine(pen, check.X, check.Y, check.Right, check.Y);
                     g.DrawLine(pen, check.X, check.Y, check.X, check.Bottom);
 
+                    pen.Dispose();
                     pen = new Pen(SystemColors.ControlDarkDark);
                     g.DrawLine(pen, check.X+1, check.Y+1, check.Right-1, check.Y+1);
                     g.DrawLine(pen, check.X+1, check.Y+1, check.X+1, check.Bottom-1);
 
+                    pen.Dispose();
                     pen = new Pen(Color.WhiteSmoke);
                     g.DrawLine(pen, check.X+1, check.Bottom, check.Right, check.Bottom);
                     g.DrawLine(pen, check.Right, check.Y+1, check.Right, check.Bottom);
 
+                    pen.Dispose();
                     pen = new Pen( SystemColors.ControlLight );
                     g.DrawLine(pen, check.X+2, check.Bottom-1, check.Right-1, check.Bottom-1);
                     g.DrawLine(pen, check.Right-1, check.Y+2, check.Right-1, check.Bottom-1);
 
                     // draw check...
+                    pen.Dispose();
                     if (this.Enabled)
                         pen = new Pen(this.ForeColor);
                     else
@@ -607,6 +612,7 @@ namespace Dratalin.HMI
                                 break;
                             case CheckState.Indeterminate:
                                 // Indeterminate uses the same cross shape in gray.
+                                pen.Dispose();
                                 pen = new Pen(Color.Gray);
                                 g.DrawLine(pen, check.X+2, check.Y+3,check.Right-3, check.Bottom-3);  
                                 g.DrawLine(pen, check.X+3, check.Y+3,check.Right-2, check.Bottom-3);  
@@ -629,6 +635,7 @@ namespace Dratalin.HMI
                                 break;
                             case CheckState.Indeterminate:
                                 // Indeterminate uses the same wider cross shape in gray.
+                                pen.Dispose();
                                 pen = new Pen(Color.Gray);
                                 g.DrawLine(pen, check.X+2, check.Y+3,check.Right-4, check.Bottom-3);  
                                 g.DrawLine(pen, check.X+3, check.Y+3,check.Right-3, check.Bottom-3);  
@@ -646,6 +653,7 @@ namespace Dratalin.HMI
                 
 
                 // calculate label origin
+                brush.Dispose();
                 if (this.Enabled)
                     brush = new SolidBrush(this.ForeColor);
                 else
@@ -676,6 +684,10 @@ namespace Dratalin.HMI
 				if (brush != null)
 				{
 					brush.Dispose();
+				}
+				if (pen != null)
+				{
+					pen.Dispose();
 				}
 
 			}

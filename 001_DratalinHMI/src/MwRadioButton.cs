@@ -491,6 +491,7 @@ namespace Dratalin.HMI
                 else  // standard drawing
                 {
                     // fill check box
+                    brush.Dispose();
                     if (this.Enabled)
                         brush = new SolidBrush(Color.White);
                     else
@@ -510,6 +511,7 @@ namespace Dratalin.HMI
 
                     if( this.m_Checked )
                     {
+                        brush.Dispose();
                         brush = new SolidBrush( this.ForeColor );
                         // Insets the dot 4 pixels on each side. Example: an 18-pixel circle gives
                         // a 10-pixel dot.
@@ -524,6 +526,7 @@ namespace Dratalin.HMI
                 
 
                 // calculate label origin
+                brush.Dispose();
                 if (this.Enabled)
                     brush = new SolidBrush(this.ForeColor);
                 else
@@ -554,6 +557,10 @@ namespace Dratalin.HMI
 				if (brush != null)
 				{
 					brush.Dispose();
+				}
+				if (pen != null)
+				{
+					pen.Dispose();
 				}
 
 			}

@@ -119,10 +119,12 @@ namespace Dratalin.HMI
 
 				// Light shadow on the top and left edges, dark border on the bottom and right,
 				// giving a sunken frame.
+				brush.Dispose();
 				brush  = new SolidBrush(m_BorderShadowColor);
 				g.FillRectangle(brush, rect.Left, rect.Top, rect.Width, (int)m_BorderSize);
 				g.FillRectangle(brush, rect.Left, rect.Top, (int)m_BorderSize, rect.Height);
 
+				brush.Dispose();
 				brush = new SolidBrush(m_BorderColor);
 				g.FillRectangle(brush, rect.Left, rect.Bottom - m_BorderSize, rect.Width, (int)m_BorderSize);
 				g.FillRectangle(brush,	rect.Right - m_BorderSize, rect.Top + m_BorderSize, (int)m_BorderSize, rect.Height - m_BorderSize);
@@ -148,8 +150,12 @@ namespace Dratalin.HMI
 			this.m_DrawingRectangle.Height -= 2 * this.m_BorderSize + 2;
 			this.m_DrawingRectangle.Width  -= 2 * this.m_BorderSize + 2;
 
-			// Every item change rebuilds all buttons from scratch, so any checked state on the old
-			// buttons is lost.
+			// Every item change rebuilds all buttons from scratch; the old ones are disposed, and the
+			// button at the selected index is checked again.
+			for ( int i = this.Controls.Count - 1;i >= 0;i-- )
+			{
+				if ( this.Controls[i] is MwRadioButton ) this.Controls[i].Dispose();
+			}
 			this.Controls.Clear();
 
 			int numberOfItems = this.Items.Count;
@@ -181,6 +187,7 @@ namespace Dratalin.HMI
 					// The tag holds the item index; selection, deselection and arrow-key
 					// navigation all match buttons by this value.
 					item.Tag                    = i;
+					item.Checked                = ( i == this.m_SelectedIndex );
 					item.CheckedChanged         += new System.EventHandler( this.radio_CheckedChanged );
 					item.KeyPress               += new System.Windows.Forms.KeyPressEventHandler( this.radio_KeyPress );
 					item.KeyDown                += new System.Windows.Forms.KeyEventHandler( this.radio_KeyDown );

@@ -123,6 +123,11 @@ namespace Dratalin.Tests
             Assert.Equal(2, group.SelectedIndex);
             Assert.False(((MwRadioButton) group.Controls[1]).Checked);
             Assert.True(((MwRadioButton) group.Controls[2]).Checked);
+
+            TrialNotice.Dismiss(() => group.Items.Add("Max"));
+            Assert.Equal(2, group.SelectedIndex);
+            Assert.True(((MwRadioButton) group.Controls[2]).Checked);
+            Assert.Equal(2, changed);
         }
 
         class TextBoxProbe : MwBaseTextBox
