@@ -46,6 +46,8 @@ namespace Dratalin.HMI
 
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
+			// A Delete that changed nothing leaves the flag set; clearing it here keeps a later Text.
+			m_delete = false;
 			if ( m_ReadOnly ) e.Handled = true;
 			base.OnKeyUp (e);
 		}
