@@ -60,6 +60,37 @@ namespace Dratalin.Tests
             return serialIn;
         }
 
+        /// <summary>
+        /// Shell text that sends the chunks 0.3 s apart, so that each comes in its own comm event.
+        /// </summary>
+        string Chunks(params string[] chunks)
+        {
+            string script = "";
+            for (int i = 0; i < chunks.Length; i++)
+            {
+                string file = Path.Combine(dir, "chunk" + i);
+                File.WriteAllText(file, chunks[i]);
+                script += "sleep 0.3; cat " + file + "; ";
+            }
+            return script;
+        }
+
+        /// <summary>
+        /// A SerialOut on port 7 that writes a line and waits for a reply that ends in a CR; the
+        /// other end runs the shell text.
+        /// </summary>
+        SerialOut Writer(string otherEnd)
+        {
+            Port("\"SYSTEM:" + otherEnd + "sleep 5\"");
+            var serialOut = TrialNotice.Dismiss(() => new SerialOut());
+            serialOut.CommPort = 7;
+            serialOut.OutputString = "PING\n";
+            serialOut.ResponseExpected = true;
+            serialOut.TerminatorType = TerminatorTypeValues.CR;
+            serialOut.ReadTimeOut = 3000;
+            return serialOut;
+        }
+
         [Fact]
         public void SerialOutWritesItsStringWithTheTerminator()
         {
@@ -144,5 +175,103 @@ namespace Dratalin.Tests
             Assert.Equal("Port could not be opened.", status);
             Assert.False(serialOut.PortOpen);
         }
+
+        [Theory]
+        [InlineData(TerminatorTypeValues.None)]
+        [InlineData(TerminatorTypeValues.CR)]
+        public void SerialInGathersTheWholeReplyFromSeveralChunks(TerminatorTypeValues terminator)
+        {
+            Port("\"SYSTEM:sleep 0.5; " + Chunks("OK", " 1", "7\r") + "sleep 5\"");
+            var serialIn = TrialNotice.Dismiss(() => new SerialIn());
+            serialIn.CommPort = 7;
+            serialIn.ReadTimeOut = 3000;
+            serialIn.TerminatorType = terminator;
+            serialIn.ResponseLength = 6;
+            serialIn.ResponseFormat = ResponseFormatValues.ByteArray;
+            byte[] response = null;
+            serialIn.DataReady += (s, e) => response = (byte[])serialIn.Response;
+            serialIn.Operate();
+            PumpUntil(() => response != null);
+            serialIn.Close();
+
+            Assert.Equal(Encoding.ASCII.GetBytes("OK 17\r"), response);
+        }
+
+        [Theory]
+        [InlineData(TerminatorTypeValues.None)]
+        [InlineData(TerminatorTypeValues.CR)]
+        public void SerialOutGathersTheWholeReplyFromSeveralChunks(TerminatorTypeValues terminator)
+        {
+            var serialOut = Writer("read a; " + Chunks("OK", " 1", "7\r"));
+            serialOut.TerminatorType = terminator;
+            serialOut.ResponseLength = 6;
+            serialOut.ResponseFormat = ResponseFormatValues.ByteArray;
+            byte[] response = null;
+            serialOut.DataReady += (s, e) => response = (byte[])serialOut.Response;
+            serialOut.Operate();
+            PumpUntil(() => response != null);
+            serialOut.Close();
+
+            Assert.Equal(Encoding.ASCII.GetBytes("OK 17\r"), response);
+        }
+
+        [Fact]
+        public void SerialOutHandsOnOnlyAWholeReplyThatCameAfterTheTimeOut()
+        {
+            var serialOut = Writer("read a; sleep 0.5; " + Chunks("OK", " 17\r"));
+            serialOut.ReadTimeOut = 300;
+            bool timedOut = false;
+            string response = null;
+            serialOut.TimeOut += (s, e) => timedOut = true;
+            serialOut.DataReady += (s, e) => response = (string)serialOut.Response;
+            serialOut.Operate();
+            PumpUntil(() => response != null);
+            serialOut.Close();
+
+            Assert.True(timedOut);
+            Assert.Equal("OK 17\r", response);
+        }
+
+        [Fact]
+        public void SerialOutReadsTheReplyAfterATimeOutClosedThePort()
+        {
+            var serialOut = Writer("read a; read b; " + Chunks("OK\r"));
+            serialOut.CloseAfterWrite = true;
+            serialOut.ReadTimeOut = 300;
+            bool timedOut = false;
+            string response = null;
+            serialOut.TimeOut += (s, e) => timedOut = true;
+            serialOut.DataReady += (s, e) => response = (string)serialOut.Response;
+            serialOut.Operate();
+            PumpUntil(() => timedOut);
+            serialOut.ReadTimeOut = 3000;
+            serialOut.Operate();
+            PumpUntil(() => response != null);
+            serialOut.Close();
+
+            Assert.Equal("OK\r", response);
+        }
+
+        [Fact]
+        public void SerialOutTimesASecondOperateFromItsOwnStart()
+        {
+            var serialOut = Writer("read a; " + Chunks("OK\r"));
+            serialOut.ReadTimeOut = 1000;
+            bool timedOut = false;
+            string response = null;
+            serialOut.TimeOut += (s, e) => timedOut = true;
+            serialOut.DataReady += (s, e) => response = (string)serialOut.Response;
+            var watch = Stopwatch.StartNew();
+            serialOut.Operate();
+            PumpUntil(() => response != null && watch.ElapsedMilliseconds >= 500);
+            watch.Restart();
+            serialOut.Operate();
+            PumpUntil(() => timedOut);
+            serialOut.Close();
+
+            Assert.Equal("OK\r", response);
+            Assert.InRange(watch.ElapsedMilliseconds, 900, 5000);
+        }
+
     }
 }

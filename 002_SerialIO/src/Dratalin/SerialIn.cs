@@ -8,6 +8,7 @@
  * RunBlock resets the flag and count on each Operate.
  */
 using System;
+using System.Linq;
 using System.Text;
 
 namespace Dratalin 
@@ -55,6 +56,8 @@ namespace Dratalin
 
 		// data we accumulate for reads
 		string m_Received = "";
+		// the bytes behind m_Received, for the byte array format
+		byte[] m_ReceivedBytes = null;
 
 		// for string termination
 		string CRLF = new string(new char[2] {'\r', '\n'});
@@ -80,8 +83,8 @@ namespace Dratalin
 		}
 
 		/// <summary>
-		/// Holds the bytes counted for the reply in progress. RunBlock and each completed reply set
-		/// it back to zero.
+		/// Holds the bytes counted for the reply in progress. RunBlock, a time-out and each completed
+		/// reply set it back to zero.
 		/// </summary>
 		public int AmountRead
 		{
@@ -225,10 +228,12 @@ namespace Dratalin
 		protected void RunBlock()
 		{
 			// Each Operate starts a new reply by clearing the status, the completion flag and the
-			// byte count before the port is touched.
+			// byte count before the port is touched, and stops the timer of an earlier Operate so
+			// that it starts again below.
 			m_status = "No Errors";
 			m_bDoneReading = false;
 			m_AmountRead = 0;
+			m_readTimer.Enabled = false;
     
 			// initialize a serial port if this is the first time thru
 		
@@ -315,8 +320,8 @@ namespace Dratalin
 		// timeout for our response
 		public event System.EventHandler TimeOut;
 		/// <summary>
-		/// The timer is not stopped when a reply completes, so this also runs after a successful
-		/// read. The flag then suppresses TimeOut, but the text buffer is still cleared.
+		/// ReadPort stops the timer when a reply completes; should a tick still come after that,
+		/// the flag suppresses TimeOut. The partial input and its count are cleared.
 		/// </summary>
 		protected void OnTimeOut(object sender, EventArgs e)
 		{
@@ -329,6 +334,7 @@ namespace Dratalin
 			}
 			m_bDoneReading = true;
 			m_Received = "";
+			m_AmountRead = 0;
 
 			if (m_CloseOnRead && m_SerialPort != null  && m_SerialPort.PortOpen)
 			{
@@ -369,8 +375,15 @@ namespace Dratalin
 		// port read helper
 		private void ReadPort()
 		{
-			// Get how big the input is
-			m_AmountRead += m_SerialPort.InBufferCount;
+			// Each event judges the reply anew, so a flag left by an earlier reply or time-out
+			// does not complete this one.
+			m_bDoneReading = false;
+			// Get how big the input is: length mode leaves all of it in the port until the reply
+			// is whole, while a terminator takes it at each event
+			if(m_TerminatorType == TerminatorTypeValues.None)
+				m_AmountRead = m_SerialPort.InBufferCount;
+			else
+				m_AmountRead += m_SerialPort.InBufferCount;
 
 			byte[] ba = null;
 			ASCIIEncoding a = new System.Text.ASCIIEncoding();
@@ -382,15 +395,19 @@ namespace Dratalin
 			// if there is simply an expected length
 			if(m_TerminatorType == TerminatorTypeValues.None)
 			{
-				// Length mode leaves the input in the port until the running count reaches
-				// ResponseLength, then reads it in one call. With ResponseLength 5, counts of 3
-				// and then 4 sum to 7 and complete the reply.
+				// Length mode leaves the input in the port until it holds ResponseLength bytes,
+				// then reads it in one call. With ResponseLength 5, 3 bytes and then 2 more
+				// complete the reply.
 				if(m_AmountRead >= m_ResponseLength)
 				{
 					m_bDoneReading = true;
 
 					// get the input array of bytes
 					ba = m_SerialPort.InputArray();
+					// Each byte gives one character of m_Received, so an empty text means that these
+					// bytes start the reply.
+					m_ReceivedBytes = m_Received.Length == 0 ? ba
+						: m_ReceivedBytes.Concat(ba).ToArray();
 
 					// get a string if they want one
 					m_Received += a.GetString(ba, 0, ba.Length);
@@ -400,6 +417,11 @@ namespace Dratalin
 			{
 				// get the input array of bytes
 				ba = m_SerialPort.InputArray();
+				// An event whose bytes an earlier one already took finds none.
+				if(ba == null)
+					return;
+				m_ReceivedBytes = m_Received.Length == 0 ? ba
+					: m_ReceivedBytes.Concat(ba).ToArray();
 
 				// get a string if they want one
 				m_Received += a.GetString(ba, 0, ba.Length);
@@ -458,6 +480,7 @@ namespace Dratalin
 			// Look for terminating sequence or amount read
 			if(m_bDoneReading)
 			{
+				m_readTimer.Enabled = false;
 				// set the bytes
 				if(m_ResponseFormat == ResponseFormatValues.String)
 				{
@@ -466,7 +489,7 @@ namespace Dratalin
 				}
 				else
 				{
-					Response = ba;
+					Response = m_ReceivedBytes;
 					m_Received = "";
 				}
 
@@ -484,7 +507,7 @@ namespace Dratalin
 		}
 
 		/// <summary>
-		/// Performs the same shutdown as Close.
+		/// Performs the same shutdown as Close, then releases the timer.
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
@@ -495,6 +518,9 @@ namespace Dratalin
 				m_SerialPort.PortOpen = false;
 				m_SerialPort = null;
 			}
+			if(disposing)
+				m_readTimer.Dispose();
+			base.Dispose(disposing);
 		}
       
 		~SerialIn()

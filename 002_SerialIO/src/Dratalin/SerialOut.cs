@@ -8,6 +8,7 @@
  * first. TerminatorType governs both the appended terminator and reply detection.
  */
 using System;
+using System.Linq;
 using System.Text;
 
 namespace Dratalin 
@@ -46,7 +47,8 @@ namespace Dratalin
 		private ResponseFormatValues m_ResponseFormat = ResponseFormatValues.String;
 		/// <summary>
 		/// Read when the port object is created, where it enables OnComm and sizes the input
-		/// buffer. Every write also checks it to choose between waiting and closing.
+		/// buffer, and again when the port is reopened, where it enables OnComm. Every write also
+		/// checks it to choose between waiting and closing.
 		/// </summary>
 		private bool m_ResponseExpected = false;
 		/// <summary>
@@ -70,6 +72,8 @@ namespace Dratalin
 
 		// data we accumulate for reads
 		string m_Received = "";
+		// the bytes behind m_Received, for the byte array format
+		byte[] m_ReceivedBytes = null;
 
 		// for string termination
 		string CRLF = new string(new char[2] {'\r', '\n'});
@@ -271,8 +275,10 @@ namespace Dratalin
 			m_status = "No Errors";
 			m_bDoneReading = false;
 			// Each write starts a new reply: the status, the completion flag and the byte count
-			// are reset first.
+			// are reset first, and the timer of an earlier write is stopped so that it starts
+			// again below.
 			m_AmountRead = 0;
+			m_readTimer.Enabled = false;
     
 			// initialize a serial port if this is the first time thru
 		
@@ -323,7 +329,11 @@ namespace Dratalin
 
 				// default open is false (so don't mess with it)
 				if(!m_SerialPort.PortOpen)
+				{
+					// OnTimeOut turns OnComm off when it closes the port.
+					m_SerialPort.EnableOnComm = m_ResponseExpected;
 					m_SerialPort.PortOpen = true;
+				}
        
 				if(m_SerialPort.PortOpen)
 				{
@@ -404,8 +414,10 @@ namespace Dratalin
 		// timeout for our response
 		public event System.EventHandler TimeOut;
 		/// <summary>
-		/// OnComm is turned off before closing, so late input cannot reach ReadPort. This tick also
-		/// comes after a completed reply, and the flag then suppresses TimeOut.
+		/// OnComm is turned off before closing, so late input cannot reach ReadPort; RunBlock turns
+		/// it on again when it reopens the port. ReadPort stops the timer when a reply completes;
+		/// should a tick still come after that, the flag suppresses TimeOut. The partial input and
+		/// its count are cleared.
 		/// </summary>
 		protected void OnTimeOut(object sender, EventArgs e)
 		{
@@ -418,6 +430,7 @@ namespace Dratalin
 			}
 			m_bDoneReading = true;
 			m_Received = "";
+			m_AmountRead = 0;
 
 			if (m_CloseAfterWrite && m_SerialPort != null  && m_SerialPort.PortOpen)
 			{
@@ -459,8 +472,15 @@ namespace Dratalin
 		// port read helper
 		private void ReadPort()
 		{
-			// Get how big the input is
-			m_AmountRead += m_SerialPort.InBufferCount;
+			// Each event judges the reply anew, so a flag left by an earlier reply or time-out
+			// does not complete this one.
+			m_bDoneReading = false;
+			// Get how big the input is: length mode leaves all of it in the port until the reply
+			// is whole, while a terminator takes it at each event
+			if(m_TerminatorType == TerminatorTypeValues.None)
+				m_AmountRead = m_SerialPort.InBufferCount;
+			else
+				m_AmountRead += m_SerialPort.InBufferCount;
 
 			ASCIIEncoding a = new System.Text.ASCIIEncoding();
 			byte[] readbytes = null;
@@ -472,19 +492,28 @@ namespace Dratalin
 			// if there is simply an expected length
 			if(m_TerminatorType == TerminatorTypeValues.None)
 			{
-				// Length mode reads nothing until the running count reaches ResponseLength, then
-				// takes all the input at once. With ResponseLength 5, counts of 3 and then 4
-				// complete the reply.
+				// Length mode reads nothing until the port holds ResponseLength bytes, then takes
+				// all the input at once. With ResponseLength 5, 3 bytes and then 2 more complete
+				// the reply.
 				if(m_AmountRead >= m_ResponseLength)
 				{
 					m_bDoneReading = true;
 					readbytes = m_SerialPort.InputArray();
+					// Each byte gives one character of m_Received, so an empty text means that
+					// these bytes start the reply.
+					m_ReceivedBytes = m_Received.Length == 0 ? readbytes
+						: m_ReceivedBytes.Concat(readbytes).ToArray();
 					m_Received += a.GetString(readbytes, 0, readbytes.Length);
 				}
 			}
 			else // then terminator
 			{
 				readbytes = m_SerialPort.InputArray();
+				// An event whose bytes an earlier one already took finds none.
+				if(readbytes == null)
+					return;
+				m_ReceivedBytes = m_Received.Length == 0 ? readbytes
+					: m_ReceivedBytes.Concat(readbytes).ToArray();
 				// string version
 				m_Received += a.GetString(readbytes, 0, readbytes.Length);
 
@@ -542,6 +571,7 @@ namespace Dratalin
 			// Look for terminating sequence or amount read
 			if(m_bDoneReading)
 			{
+				m_readTimer.Enabled = false;
 				// set the bytes
 				if(m_ResponseFormat == ResponseFormatValues.String)
 				{
@@ -550,8 +580,8 @@ namespace Dratalin
 				}
 				else
 				{
-					// In byte format Response receives the bytes from this last InputArray call.
-					Response = readbytes;
+					// In byte format Response receives all the bytes of the reply.
+					Response = m_ReceivedBytes;
 					m_Received = "";
 				}
 
@@ -571,7 +601,7 @@ namespace Dratalin
 
 		/// <summary>
 		/// Performs the same shutdown as Close: it clears the text, closes an open port and drops
-		/// the object.
+		/// the object. It then releases the timer.
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
@@ -582,6 +612,9 @@ namespace Dratalin
 				m_SerialPort.PortOpen = false;
 				m_SerialPort = null;
 			}
+			if(disposing)
+				m_readTimer.Dispose();
+			base.Dispose(disposing);
 		}
       
 		~SerialOut()
