@@ -273,5 +273,18 @@ namespace Dratalin.Tests
             Assert.InRange(watch.ElapsedMilliseconds, 900, 5000);
         }
 
+        [Fact]
+        public void UISafeInvokerBeginInvokeGivesAResultThatCompletes()
+        {
+            using (var invoker = new SerialIO.UISafeInvoker())
+            {
+                bool ran = false;
+                IAsyncResult result = invoker.BeginInvoke((s, e) => ran = true);
+                PumpUntil(() => result.IsCompleted);
+
+                Assert.True(ran);
+                Assert.True(result.AsyncWaitHandle.WaitOne(0));
+            }
+        }
     }
 }

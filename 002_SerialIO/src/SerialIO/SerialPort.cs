@@ -409,7 +409,8 @@ namespace SerialIO
             {
                 // If the port was closed, the new number is only probed: the port is opened and at
                 // once closed again, so an unavailable port throws here and m_Handle ends at -1.
-                // If it was open, the old handle is closed and the new port's handle replaces it.
+                // If it was open, the reader is stopped and the old port closed, and the new port
+                // is opened as Open does it, with the settings, DTR, RTS and a new reader.
                 bool reopen = false;
                 if (m_Handle != INVALID_HANDLE_VALUE) 
                 {
@@ -425,7 +426,7 @@ namespace SerialIO
                 }//if
                 if (reopen) 
                 {
-                    Close();
+                    PortOpen = false;
                 }//if
                 m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | (uint)GENERIC_WRITE, 
                     0, 0, OPEN_EXISTING, 0, 0);
@@ -436,6 +437,11 @@ namespace SerialIO
                 if (!reopen) 
                 {
                     m_Handle = Close();
+                }
+                else
+                {
+                    // Open closes this handle and opens the port again with all its settings.
+                    Open();
                 }//if
             }
         }
@@ -554,11 +560,15 @@ namespace SerialIO
                 {
                     // The shutdown order matters. The event must exist before m_Stopped is set,
                     // because the reader calls Set on it as it leaves its loop. WaitOne then
-                    // blocks until that happens, and only after that is the handle closed.
+                    // blocks until that happens, if a reader runs, and only after that is the
+                    // handle closed.
                     m_manualEvent = new ManualResetEvent(false);
                     m_manualEvent.Reset();
                     m_Stopped = true;
-                    m_manualEvent.WaitOne();
+                    if (ReadThread != null) 
+                    {
+                        m_manualEvent.WaitOne();
+                    }//if
                     ReadThread = null;
                     m_manualEvent.Close();
                     m_manualEvent = null;
@@ -750,9 +760,8 @@ namespace SerialIO
                 // close the port if itis already open
                 if (m_Handle > 0) 
                 {
-                    // The -1 from Close is not stored here; the CreateFile result below overwrites
-                    // m_Handle.
-                    Close();
+                    // Stops the running reader too, so that only the one started below reads.
+                    PortOpen = false;
                 }//if
                 // open up the comm port and get a handle for it
                 // exclusive access
@@ -816,20 +825,9 @@ namespace SerialIO
                 ReadFile(m_Handle, InBuffer, m_RXBufferSize, ref read, null);
                 if (read > 0) 
                 {
-                    int rxLen = 0;
-                    try 
-                    {
-                        // m_RxBuffer is null after a take or before the first read; the caught
-                        // exception then leaves rxLen at 0.
-                        rxLen = m_RxBuffer.Length;
-                    } 
-                    catch (Exception) 
-                    {;}
                     // Trims the chunk to exactly the bytes read, so the copies below move only new
                     // data; the next pass allocates it again at full size.
                     InBuffer = RedimArray(InBuffer, read);
-                    // how much data will we have when we redim to fit the read
-                    int tempLen = rxLen + read;
                     // ok we have received data... 
                     // check to see if the thread has bee stopped since the read
                     // if it has, we just return
@@ -843,6 +841,19 @@ namespace SerialIO
                     {
                         Monitor.Enter(ReadThread);
                     }//if
+                    // The length is read under the lock, so that a take by InputArray or
+                    // InputString cannot come between it and the copy.
+                    int rxLen = 0;
+                    try 
+                    {
+                        // m_RxBuffer is null after a take or before the first read; the caught
+                        // exception then leaves rxLen at 0.
+                        rxLen = m_RxBuffer.Length;
+                    } 
+                    catch (Exception) 
+                    {;}
+                    // how much data will we have when we redim to fit the read
+                    int tempLen = rxLen + read;
                     // check to see if the buffer will be exceeded
                     if (tempLen > m_RXBufferSize) 
                     {
@@ -869,9 +880,10 @@ namespace SerialIO
                         InBuffer.CopyTo(m_RxBuffer, rxLen);
                     }//if
                     // check to see if the thread has been stopped since we went
-                    // to read the bytes.  If it has then return
+                    // to read the bytes.  If it has then return, leaving the lock
                     if (m_Stopped) 
                     {
+                        Monitor.Exit(ReadThread);
                         break;
                     }
 

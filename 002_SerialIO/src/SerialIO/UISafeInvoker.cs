@@ -66,7 +66,7 @@ namespace SerialIO
             /// PostMessage is asynchronous and cannot take any args in the general
             /// case (although we could certainly do a post with an special ptr to a
             /// struct :)
-            InvokerAsyncResult asyncResult = null;
+            InvokerAsyncResult asyncResult = new InvokerAsyncResult(null);
             IntPtr hInvokerData = InvokerData.CreateAsHandle(eventHandler, sender, eventArgs, asyncResult);
             Win32_PostMessage(Hwnd, WM_INVOKEMETHOD, 0, hInvokerData);
             return asyncResult;
