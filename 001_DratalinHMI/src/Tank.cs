@@ -276,12 +276,17 @@ namespace Dratalin.HMI
 								}
 								catch
 								{
+									total = double.NaN ;
 									break;
 								}
 							}
-							// The array is reduced to the mean of its elements, and that mean is
-							// what the tank shows.
-							m_value = total / length ;
+							// The array is reduced to the mean of its elements, clamped to the
+							// scale range like a scalar, and that mean is what the tank shows. An
+							// element that fails to convert, or an empty array (0/0), gives NaN and
+							// leaves m_value unchanged.
+							total /= length ;
+							if ( !double.IsNaN ( total ) )
+								m_value = Math.Min ( Math.Max ( total , (double)m_scale.MinValue ) , (double)m_scale.MaxValue ) ;
 						}
 					}
 					else

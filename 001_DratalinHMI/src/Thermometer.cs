@@ -345,9 +345,9 @@ namespace Dratalin.HMI
 				int iRank = arrayValue.Rank;
 				if (iRank == 1)
 				{
-					// The average divides by the full length even when an element fails to convert
-					// and the loop stops early. An empty array gives 0/0, which is NaN. The
-					// average is not clamped to the scale limits.
+					// An element that fails to convert, or an empty array (0/0), gives NaN and
+					// leaves m_value unchanged, as for a scalar. The average is clamped to the
+					// MinValue..MaxValue range like a scalar.
 					int iPoints = arrayValue.Length;
 					double tempValue = 0.0;
 					for (int i=0; i<iPoints; i++)
@@ -358,10 +358,15 @@ namespace Dratalin.HMI
 						}
 						catch
 						{
+							tempValue = double.NaN;
 							break;
 						}
 					}
-					m_value = tempValue / iPoints;
+					tempValue /= iPoints;
+					if (!double.IsNaN(tempValue))
+					{
+						m_value = Math.Min(Math.Max(tempValue, (double)(decimal)m_scale.MinValue), (double)(decimal)m_scale.MaxValue);
+					}
 				}
 			}
 			else

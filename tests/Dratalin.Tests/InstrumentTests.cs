@@ -78,6 +78,16 @@ namespace Dratalin.Tests
         }
 
         [Theory]
+        [InlineData(new double[0], 40.0)]
+        [InlineData(new[] { 150.0, 250.0 }, 100.0)]
+        public void ThermometerAveragesAnArrayWithinItsScale(double[] values, double shown)
+        {
+            var thermometer = TrialNotice.Dismiss(() => new Thermometer { MaxValue = 100, Value = 40.0 });
+            thermometer.Value = values;
+            Assert.Equal(shown, (double) thermometer.Value);
+        }
+
+        [Theory]
         [InlineData(true)]
         [InlineData(false)]
         public void LedLightsInTheColourOfItsValue(bool on)
