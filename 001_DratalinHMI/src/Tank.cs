@@ -788,7 +788,7 @@ namespace Dratalin.HMI
 
 		[Category("Bar") ,
 			Description("The fill color of the Tank."),
-			DefaultValue(typeof(Color),"Blue")]
+			DefaultValue(typeof(Color),"Aqua")]
 		public Color FillColor
 		{
 			get
