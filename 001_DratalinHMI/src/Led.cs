@@ -154,11 +154,13 @@ namespace Dratalin.HMI
                 // shrinks by the border size on every side.
                 if (m_BorderStyle != BorderStyle.None)
                 {
+                    b.Dispose();
                     b = new SolidBrush(m_BorderColor);
                     g.FillRectangle(b, rect.Left, rect.Top, rect.Width, m_BorderSize);
                     g.FillRectangle(b, rect.Left, rect.Top, m_BorderSize, rect.Height);
                     if (m_BorderStyle == BorderStyle.Fixed3D)
                     {
+                        b.Dispose();
                         b = new SolidBrush(m_BorderShadowColor);
                     }
                     g.FillRectangle(b, rect.Left, rect.Bottom - m_BorderSize, rect.Width, m_BorderSize);
@@ -222,10 +224,12 @@ namespace Dratalin.HMI
                     // The shadow disc is drawn 1 px to the right. The lamp is then moved back and
                     // inset by 1 px so that the shadow shows on one side.
                     r.Offset(1, 0);
+                    b.Dispose();
                     b = new SolidBrush(m_BorderShadowColor);
                     g.FillEllipse(b, r);	// 1px offset for shadow
 
                     // draw the led
+                    b.Dispose();
                     if (m_value)
                     {
                         b = new SolidBrush(m_colorOn);
@@ -245,6 +249,7 @@ namespace Dratalin.HMI
                     // draw the shadow
                     g.DrawLine(p, r.Left, r.Top, r.Right - 1, r.Top);		// horizontal top
                     g.DrawLine(p, r.Left, r.Top, r.Left, r.Bottom - 1);		// vertical left
+                    p.Dispose();
                     p = new Pen(m_BorderShadowColor);
                     g.DrawLine(p, r.Left, r.Bottom - 1, r.Right - 1, r.Bottom - 1);	// horzontal bottom
                     g.DrawLine(p, r.Right - 1, r.Top + 1, r.Right - 1, r.Bottom - 1);// vertical right
@@ -252,6 +257,7 @@ namespace Dratalin.HMI
 
                     // draw the led
                     r.Inflate(-1, -1);
+                    b.Dispose();
                     if (m_value)
                     {
                         b = new SolidBrush(m_colorOn);
@@ -270,6 +276,7 @@ namespace Dratalin.HMI
             {
                 // If any drawing step throws, the whole client area is cleared to the back color
                 // instead of showing a partial image.
+                b.Dispose();
                 b = new SolidBrush(BackColor);
                 g.FillRectangle(b, this.ClientRectangle);
             }

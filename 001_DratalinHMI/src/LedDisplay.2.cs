@@ -187,6 +187,7 @@ namespace Dratalin.HMI
 					Rectangle r = rc;
 					if(m_BorderStyle != BorderStyle.None)
 					{
+						p.Dispose();
 						p = new SolidBrush(m_BorderColor);
 						g.FillRectangle(p, r.Left, r.Top, r.Width, m_BorderSize);
 						g.FillRectangle(p, r.Left, r.Top, m_BorderSize, r.Height);
@@ -194,6 +195,7 @@ namespace Dratalin.HMI
 						// styles draw all four edges in the border colour.
 						if(m_BorderStyle == BorderStyle.Fixed3D)
 						{
+							p.Dispose();
 							p = new SolidBrush(m_BorderShadowColor);
 						}
 						g.FillRectangle(p, r.Left, r.Bottom-m_BorderSize, r.Width, m_BorderSize);
@@ -216,6 +218,7 @@ namespace Dratalin.HMI
 			catch
 			{
 				// Any drawing failure leaves a plain background instead of a half-drawn readout.
+				p.Dispose();
 				p = new SolidBrush(BackColor);
 				g.FillRectangle(p, ClientRectangle);
 			}
@@ -753,6 +756,7 @@ namespace Dratalin.HMI
 						rc.Offset(0, m_units.Rectangle.Height);
 					}
 				}
+				g.Dispose();
 			}
 
 			int width = rc.Width / ((int)m_Resolution);

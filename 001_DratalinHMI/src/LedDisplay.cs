@@ -232,12 +232,16 @@ namespace Dratalin.HMI
 					// strip starts below the top strip.
 					if (m_BorderStyle != BorderStyle.None)
 					{
+						sb.Dispose();
 						sb = new SolidBrush(m_BorderColor);
 						g.FillRectangle(sb, r.Left, r.Top, r.Width, m_BorderSize);
 						g.FillRectangle(sb, r.Left, r.Top, m_BorderSize, r.Height);
 
 						if (m_BorderStyle == BorderStyle.Fixed3D)
-							sb = new SolidBrush(m_BorderShadowColor);;
+						{
+							sb.Dispose();
+							sb = new SolidBrush(m_BorderShadowColor);
+						}
 
 						g.FillRectangle(sb, r.Left, r.Bottom - m_BorderSize, r.Width, m_BorderSize);
 						g.FillRectangle(sb, r.Right - m_BorderSize, r.Top + m_BorderSize, m_BorderSize, r.Height - m_BorderSize);
@@ -265,6 +269,7 @@ namespace Dratalin.HMI
 			{
 				// Any drawing failure leaves the whole control filled with BackColor instead of a
 				// partial image.
+				sb.Dispose();
 				sb = new SolidBrush(this.BackColor);
 				g.FillRectangle(sb, this.ClientRectangle);
 			}
@@ -824,6 +829,7 @@ namespace Dratalin.HMI
 					if (m_units.Placement == CaptionPlacement.Top)
 						rc.Offset(0, m_units.Rectangle.Height);
 				}
+				g.Dispose();
 			}
 
 			// Integer division: width 156 over 4 segments gives 39 each, and any remainder pixels

@@ -155,6 +155,7 @@ namespace Dratalin.HMI
             SolidBrush onBrush = new SolidBrush(m_OffColor);
             for (int i = 0; i < 8; i++)
             {
+                onBrush.Dispose();
                 if (m_SegmentOnOff[i])
                 {
                     onBrush = new SolidBrush(m_OnColor);

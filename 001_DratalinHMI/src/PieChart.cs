@@ -143,14 +143,14 @@ namespace Dratalin.HMI
 				// the two do not overlap.
 				if (m_BorderStyle != BorderStyle.None) 
 				{
-					// This replaces br without disposing the earlier brush, and only the last
-					// brush assigned is disposed after the try block.
+					br.Dispose();
 					br = new SolidBrush(m_BorderColor);
 					g.FillRectangle(br, r.Left, r.Top, r.Width, m_BorderSize);
 					g.FillRectangle(br, r.Left, r.Top, m_BorderSize, r.Height);
 
 					if (m_BorderStyle == BorderStyle.Fixed3D) 
 					{
+						br.Dispose();
 						br = new SolidBrush(m_BorderShadowColor);
 					}
 					g.FillRectangle(br, r.Left, r.Bottom - m_BorderSize, r.Width, m_BorderSize);
@@ -179,6 +179,7 @@ namespace Dratalin.HMI
 			} 
 			catch 
 			{
+				br.Dispose();
 				br = new SolidBrush(this.BackColor);
 				g.FillRectangle(br, ClientRectangle);
 			}

@@ -166,12 +166,16 @@ namespace Dratalin.HMI
 				{
 					if ( m_repaint )
 					{
+						brs.Dispose();
 						brs = new SolidBrush( m_BorderColor );
 						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , fullRectangle.Width , (int)m_BorderSize );
 						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , (int)m_BorderSize , fullRectangle.Height );
 
 						if ( m_BorderStyle == System.Windows.Forms.BorderStyle.Fixed3D )
+						{
+							brs.Dispose();
 							brs = new SolidBrush(this.m_BorderShadowColor);
+						}
 
 						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Bottom - m_BorderSize , fullRectangle.Width , (int)m_BorderSize );
 						grfx.FillRectangle( brs , fullRectangle.Right - m_BorderSize , fullRectangle.Top + m_BorderSize , (int)m_BorderSize , fullRectangle.Height - m_BorderSize );
@@ -224,6 +228,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				brs.Dispose();
 				brs = new SolidBrush ( this.BackColor );
 				grfx.FillRectangle ( brs , ClientRectangle );
 			}

@@ -254,11 +254,13 @@ namespace Dratalin.HMI
 			{
 				if (m_repaint) 
 				{
+					brush.Dispose();
 					brush = new SolidBrush(m_BorderColor);
 					graphics.FillRectangle(brush, borderRect.Left, borderRect.Top, borderRect.Width, m_BorderSize);
 					graphics.FillRectangle(brush, borderRect.Left, borderRect.Top, m_BorderSize, borderRect.Height);
 					if (m_BorderStyle == BorderStyle.Fixed3D)
 					{
+						brush.Dispose();
 						brush = new SolidBrush(m_BorderShadowColor);
 					}
 					graphics.FillRectangle(brush, borderRect.Left, borderRect.Bottom - m_BorderSize, 
@@ -309,6 +311,7 @@ namespace Dratalin.HMI
 			}
 			catch 
 			{
+				brush.Dispose();
 				brush = new SolidBrush(this.BackColor);
 				graphics.FillRectangle(brush, this.ClientRectangle);
 			}
@@ -1143,6 +1146,7 @@ namespace Dratalin.HMI
 			GradientHelper.FillGradientRectangle(g, m_barRectangle, m_barBackColor, m_barBackGradientColor, m_barBackgroundGradient, this.Site);
             g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
             g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
+            pen.Dispose();
             pen = new Pen(m_BorderShadowColor);
             g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
             g.DrawLine(pen, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
@@ -1168,6 +1172,7 @@ namespace Dratalin.HMI
 
             g.FillEllipse(bulbBrush, bulbRectangle);
 
+            pen.Dispose();
             pen = new Pen(m_BorderColor);
             g.DrawEllipse(pen, bulbRectangle);
 
