@@ -166,12 +166,16 @@ namespace Dratalin.HMI
 				{
 					if ( m_repaint )
 					{
+						brs.Dispose();
 						brs = new SolidBrush( m_BorderColor );
 						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , fullRectangle.Width , (int)m_BorderSize );
 						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , (int)m_BorderSize , fullRectangle.Height );
 
 						if ( m_BorderStyle == System.Windows.Forms.BorderStyle.Fixed3D )
+						{
+							brs.Dispose();
 							brs = new SolidBrush(this.m_BorderShadowColor);
+						}
 
 						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Bottom - m_BorderSize , fullRectangle.Width , (int)m_BorderSize );
 						grfx.FillRectangle( brs , fullRectangle.Right - m_BorderSize , fullRectangle.Top + m_BorderSize , (int)m_BorderSize , fullRectangle.Height - m_BorderSize );
@@ -224,6 +228,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				brs.Dispose();
 				brs = new SolidBrush ( this.BackColor );
 				grfx.FillRectangle ( brs , ClientRectangle );
 			}
@@ -276,12 +281,17 @@ namespace Dratalin.HMI
 								}
 								catch
 								{
+									total = double.NaN ;
 									break;
 								}
 							}
-							// The array is reduced to the mean of its elements, and that mean is
-							// what the tank shows.
-							m_value = total / length ;
+							// The array is reduced to the mean of its elements, clamped to the
+							// scale range like a scalar, and that mean is what the tank shows. An
+							// element that fails to convert, or an empty array (0/0), gives NaN and
+							// leaves m_value unchanged.
+							total /= length ;
+							if ( !double.IsNaN ( total ) )
+								m_value = Math.Min ( Math.Max ( total , (double)m_scale.MinValue ) , (double)m_scale.MaxValue ) ;
 						}
 					}
 					else
@@ -783,7 +793,7 @@ namespace Dratalin.HMI
 
 		[Category("Bar") ,
 			Description("The fill color of the Tank."),
-			DefaultValue(typeof(Color),"Blue")]
+			DefaultValue(typeof(Color),"Aqua")]
 		public Color FillColor
 		{
 			get

@@ -254,11 +254,13 @@ namespace Dratalin.HMI
 			{
 				if (m_repaint) 
 				{
+					brush.Dispose();
 					brush = new SolidBrush(m_BorderColor);
 					graphics.FillRectangle(brush, borderRect.Left, borderRect.Top, borderRect.Width, m_BorderSize);
 					graphics.FillRectangle(brush, borderRect.Left, borderRect.Top, m_BorderSize, borderRect.Height);
 					if (m_BorderStyle == BorderStyle.Fixed3D)
 					{
+						brush.Dispose();
 						brush = new SolidBrush(m_BorderShadowColor);
 					}
 					graphics.FillRectangle(brush, borderRect.Left, borderRect.Bottom - m_BorderSize, 
@@ -309,6 +311,7 @@ namespace Dratalin.HMI
 			}
 			catch 
 			{
+				brush.Dispose();
 				brush = new SolidBrush(this.BackColor);
 				graphics.FillRectangle(brush, this.ClientRectangle);
 			}
@@ -345,9 +348,9 @@ namespace Dratalin.HMI
 				int iRank = arrayValue.Rank;
 				if (iRank == 1)
 				{
-					// The average divides by the full length even when an element fails to convert
-					// and the loop stops early. An empty array gives 0/0, which is NaN. The
-					// average is not clamped to the scale limits.
+					// An element that fails to convert, or an empty array (0/0), gives NaN and
+					// leaves m_value unchanged, as for a scalar. The average is clamped to the
+					// MinValue..MaxValue range like a scalar.
 					int iPoints = arrayValue.Length;
 					double tempValue = 0.0;
 					for (int i=0; i<iPoints; i++)
@@ -358,10 +361,15 @@ namespace Dratalin.HMI
 						}
 						catch
 						{
+							tempValue = double.NaN;
 							break;
 						}
 					}
-					m_value = tempValue / iPoints;
+					tempValue /= iPoints;
+					if (!double.IsNaN(tempValue))
+					{
+						m_value = Math.Min(Math.Max(tempValue, (double)(decimal)m_scale.MinValue), (double)(decimal)m_scale.MaxValue);
+					}
 				}
 			}
 			else
@@ -1138,6 +1146,7 @@ namespace Dratalin.HMI
 			GradientHelper.FillGradientRectangle(g, m_barRectangle, m_barBackColor, m_barBackGradientColor, m_barBackgroundGradient, this.Site);
             g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Top);
             g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Top, m_barRectangle.Left, m_barRectangle.Bottom);
+            pen.Dispose();
             pen = new Pen(m_BorderShadowColor);
             g.DrawLine(pen, m_barRectangle.Left, m_barRectangle.Bottom, m_barRectangle.Right, m_barRectangle.Bottom);
             g.DrawLine(pen, m_barRectangle.Right, m_barRectangle.Top, m_barRectangle.Right, m_barRectangle.Bottom);
@@ -1163,6 +1172,7 @@ namespace Dratalin.HMI
 
             g.FillEllipse(bulbBrush, bulbRectangle);
 
+            pen.Dispose();
             pen = new Pen(m_BorderColor);
             g.DrawEllipse(pen, bulbRectangle);
 
