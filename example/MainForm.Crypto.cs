@@ -28,7 +28,7 @@ namespace Example
                 decrypt.Data = cipher;
                 byte[] plain = decrypt.Decrypt();
                 result.Text = "Encrypted: " + BitConverter.ToString(cipher ?? new byte[0])
-                    + "\nDecrypted: " + (plain == null ? "" : Encoding.ASCII.GetString(plain))
+                    + "\nDecrypted: " + (plain == null ? "" : Encoding.UTF8.GetString(plain))
                     + "\nMD5: " + BitConverter.ToString(hash.Hash() ?? new byte[0]);
             };
             run.Click += go;

@@ -44,16 +44,15 @@ namespace Dratalin
 			if (!File.Exists( m_FileName ) )
 				return null;
 
-			FileInfo fi = new FileInfo( m_FileName );
-			if ((fi.Attributes & System.IO.FileAttributes.ReadOnly) != 0 )
-				fi.Attributes = (System.IO.FileAttributes)(fi.Attributes - System.IO.FileAttributes.ReadOnly);
-
-			FileStream fs = new FileStream( m_FileName, System.IO.FileMode.Open );
-			if ( fs == null )
-				return null;
-			byte[] data = new byte[(int)fs.Length];
-			fs.Read( data, 0, (int)fs.Length );
-			fs.Close();
+			// The file is only read, so it is opened for reading and its attributes stay as they are.
+			byte[] data;
+			using (FileStream fs = new FileStream( m_FileName, System.IO.FileMode.Open, FileAccess.Read ))
+			{
+				if ( fs == null )
+					return null;
+				data = new byte[(int)fs.Length];
+				fs.Read( data, 0, (int)fs.Length );
+			}
 
 			byte[] ret = Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
 			return ret;

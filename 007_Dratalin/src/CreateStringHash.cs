@@ -45,7 +45,7 @@ namespace Dratalin
 			if (m_Input == "")
 				return null;
 
-			ASCIIEncoding aen = new ASCIIEncoding();
+			UTF8Encoding aen = new UTF8Encoding();
 			byte[] data = aen.GetBytes(m_Input);
 			byte[] ret = Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
 			return ret;

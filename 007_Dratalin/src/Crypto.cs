@@ -229,13 +229,16 @@ namespace Dratalin
 													);
 				if (dw == 0)
 				{
+					// No system message for this error: the failure is still thrown below.
 					Marshal.GetLastWin32Error();
-					return;
+					sb.Append("N/A.");
 				}
-
-				// Get string pointer to passed to StringBuilder.
-				sb.Append(Marshal.PtrToStringUni(lpBuffer));
-				lpBuffer = CryptoApi.LocalFree(lpBuffer);
+				else
+				{
+					// Get string pointer to passed to StringBuilder.
+					sb.Append(Marshal.PtrToStringUni(lpBuffer));
+					lpBuffer = CryptoApi.LocalFree(lpBuffer);
+				}
 			}
 			catch(Exception)
 			{

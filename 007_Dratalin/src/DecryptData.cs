@@ -59,7 +59,7 @@ namespace Dratalin
 				return null;
 
 			byte[] ret = Crypto.Decrypt(m_Password, m_Data, m_Provider, (uint)m_ProviderType);
-			if (ret != null && m_SaveToFile == true )
+			if (ret != null && m_SaveToFile == true && m_DestinationFile != "" )
 			{
 				FileStream fs = new FileStream( m_DestinationFile, FileMode.Create );
 				if ( fs == null )

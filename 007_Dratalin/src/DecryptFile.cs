@@ -59,21 +59,20 @@ namespace Dratalin
 			if (!File.Exists( m_FileName ) )
 				return null;
 
-			FileInfo fi = new FileInfo( m_FileName );
-			if ((fi.Attributes & System.IO.FileAttributes.ReadOnly) != 0 )
-				fi.Attributes = (System.IO.FileAttributes)(fi.Attributes - System.IO.FileAttributes.ReadOnly);
-
-			FileStream fs = new FileStream( m_FileName, System.IO.FileMode.Open );
-			if ( fs == null )
-				return null;
-			byte[] data = new byte[(int)fs.Length];
-			fs.Read( data, 0, (int)fs.Length );
-			fs.Close();
+			// The file is only read, so it is opened for reading and its attributes stay as they are.
+			byte[] data;
+			using (FileStream fs = new FileStream( m_FileName, System.IO.FileMode.Open, FileAccess.Read ))
+			{
+				if ( fs == null )
+					return null;
+				data = new byte[(int)fs.Length];
+				fs.Read( data, 0, (int)fs.Length );
+			}
 			
 			byte[] ret = Crypto.Decrypt(m_Password, data, m_Provider, (uint)m_ProviderType);
-			if (ret != null && m_SaveToFile == true )
+			if (ret != null && m_SaveToFile == true && m_DestinationFile != "" )
 			{
-				fs = new FileStream( m_DestinationFile, FileMode.Create );
+				FileStream fs = new FileStream( m_DestinationFile, FileMode.Create );
 				if ( fs == null )
 					return ret;
 				fs.Write( ret, 0, ret.Length );

@@ -59,10 +59,10 @@ namespace Dratalin
 			if (m_Input == "")
 			return null;
 
-			ASCIIEncoding aen = new ASCIIEncoding();
+			UTF8Encoding aen = new UTF8Encoding();
 			byte[] data = aen.GetBytes(m_Input);
 			byte[] ret = Crypto.Encrypt(m_Password, data, m_Provider, (uint)m_ProviderType);
-			if (ret != null && m_SaveToFile == true )
+			if (ret != null && m_SaveToFile == true && m_DestinationFile != "" )
 			{
 				FileStream fs = new FileStream( m_DestinationFile, FileMode.Create );
 				if ( fs == null )

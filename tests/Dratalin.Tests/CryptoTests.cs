@@ -36,6 +36,27 @@ namespace Dratalin.Tests
         }
 
         [Fact]
+        public void TextOutsideAsciiComesBackWhole()
+        {
+            byte[] cipher = EncryptText("Kühlwasser 5 °C", "operator");
+            Assert.Equal("Kühlwasser 5 °C", Encoding.UTF8.GetString(Decrypter(cipher, "operator").Decrypt()));
+        }
+
+        [Fact]
+        public void WithNoDestinationFileTheResultIsStillReturned()
+        {
+            var encrypt = TrialNotice.Dismiss(() => new EncryptString());
+            encrypt.Input = "Mixer 2 on";
+            encrypt.Password = "operator";
+            byte[] cipher = encrypt.Encrypt();
+            Assert.NotNull(cipher);
+            var decrypt = TrialNotice.Dismiss(() => new DecryptData());
+            decrypt.Data = cipher;
+            decrypt.Password = "operator";
+            Assert.Equal("Mixer 2 on", Encoding.ASCII.GetString(decrypt.Decrypt()));
+        }
+
+        [Fact]
         public void EncryptFileThenDecryptFileGivesTheFileBack()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -110,6 +131,10 @@ namespace Dratalin.Tests
             var hash = TrialNotice.Dismiss(() => new CreateStringHash());
             hash.Input = "Boiler pressure 4.2 bar";
             Assert.Equal(MD5.Create().ComputeHash(Encoding.ASCII.GetBytes(hash.Input)), hash.Hash());
+            hash.Input = "Zone ä";
+            byte[] first = hash.Hash();
+            hash.Input = "Zone ö";
+            Assert.NotEqual(first, hash.Hash());
         }
 
         [Fact]
@@ -121,12 +146,15 @@ namespace Dratalin.Tests
                 byte[] data = new byte[5000];
                 new Random(3).NextBytes(data);
                 File.WriteAllBytes(file, data);
+                File.SetAttributes(file, FileAttributes.ReadOnly);
                 var hash = TrialNotice.Dismiss(() => new CreateFileHash());
                 hash.FileName = file;
                 Assert.Equal(MD5.Create().ComputeHash(data), hash.Hash());
+                Assert.True(File.GetAttributes(file).HasFlag(FileAttributes.ReadOnly));
             }
             finally
             {
+                File.SetAttributes(file, FileAttributes.Normal);
                 File.Delete(file);
             }
         }
