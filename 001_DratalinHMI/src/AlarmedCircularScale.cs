@@ -102,9 +102,9 @@ namespace Dratalin.HMI
 			// FillArc's screen convention; position 8 gives 150 and position 4 gives 30.
 			m_minAngle		   = (30.0f*m_startPosition - 90.0f);
 			m_maxAngle         = (30.0f*m_stopPosition - 90.0f);
-			// With 150 and 30 above, |150 - 30| = 120, so m_range is 240 and the clockwise sweep
-			// ends at 390, the same direction as 30; equal positions give a full 360.
-			m_range			   = 360.0f - Math.Abs(m_minAngle - m_maxAngle);
+			// The clockwise sweep from the start to the stop angle: 150 to 30 above gives 240 and
+			// -90 to 0 (top to right) gives 90; equal positions give a full 360.
+			m_range			   = 360.0f - ((m_minAngle - m_maxAngle + 360.0f) % 360.0f);
 
 			m_font			   = labelFont;
 			m_labelPrecision   = precision;

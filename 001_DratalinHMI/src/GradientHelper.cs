@@ -72,12 +72,17 @@ namespace Dratalin.HMI
 
 			try
 			{
-				// GetHdc locks the Graphics until ReleaseHdc. Anything thrown, including a DLL
-				// that cannot be loaded, is turned into false.
+				// GetHdc locks the Graphics until ReleaseHdc, which runs even when the call throws.
+				// Anything thrown, including a DLL that cannot be loaded, is turned into false.
 				IntPtr hdc=Graphics.GetHdc();
-				bool result=GradientFill(hdc,tva,(uint)tva.Length,gra,(uint)gra.Length,Vertical ? GRADIENT_FILL_RECT_V : GRADIENT_FILL_RECT_H);
-				Graphics.ReleaseHdc(hdc);
-				return result;
+				try
+				{
+					return GradientFill(hdc,tva,(uint)tva.Length,gra,(uint)gra.Length,Vertical ? GRADIENT_FILL_RECT_V : GRADIENT_FILL_RECT_H);
+				}
+				finally
+				{
+					Graphics.ReleaseHdc(hdc);
+				}
 			}
 			catch
 			{
@@ -95,9 +100,14 @@ namespace Dratalin.HMI
 			try
 			{
 				IntPtr hdc=Graphics.GetHdc();
-				bool result=GradientFill32(hdc,tva,(uint)tva.Length,gra,(uint)gra.Length,Vertical ? GRADIENT_FILL_RECT_V : GRADIENT_FILL_RECT_H);
-				Graphics.ReleaseHdc(hdc);
-				return result;
+				try
+				{
+					return GradientFill32(hdc,tva,(uint)tva.Length,gra,(uint)gra.Length,Vertical ? GRADIENT_FILL_RECT_V : GRADIENT_FILL_RECT_H);
+				}
+				finally
+				{
+					Graphics.ReleaseHdc(hdc);
+				}
 			}
 			catch
 			{

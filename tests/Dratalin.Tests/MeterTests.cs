@@ -48,6 +48,28 @@ namespace Dratalin.Tests
             Assert.True(d.X < -10 && System.Math.Abs(d.Y) < 5);
         }
 
+        [Fact]
+        public void AQuarterDialFromTopToRightStaysInItsQuarter()
+        {
+            var scale = new AlarmedCircularScale(0m, 100m, 3, 4, SystemFonts.DefaultFont, 0, 0, 3, Color.Magenta, Color.Magenta,
+                false, false, 0, 0, Color.Red, Color.Red);
+            var shot = new Bitmap(200, 200);
+            using (var g = Graphics.FromImage(shot))
+                scale.Draw(g, 100, new Rectangle(0, 0, 200, 200), Color.Black, Color.White);
+            var ticks = Enumerable.Range(0, 200 * 200).Where(i => shot.GetPixel(i % 200, i / 200).ToArgb() == Color.Magenta.ToArgb()).ToList();
+            Assert.NotEmpty(ticks);
+            Assert.DoesNotContain(ticks, i => i % 200 < 95 || i / 200 > 105);
+        }
+
+        [Fact]
+        public void AGradientThatCannotBeDrawnFallsBackToASolidFill()
+        {
+            var meter = Meter(10.0);
+            meter.BackColor = Color.Lime;
+            meter.BackgroundGradient = Gradient.Vertical;
+            Assert.True(Count(Render(meter), Color.Lime) > 1000);
+        }
+
         [Theory]
         [InlineData(-5.0, 0.0)]
         [InlineData(130.0, 100.0)]
