@@ -201,6 +201,7 @@ namespace Dratalin.HMI
 			
 			Rectangle destRect = new Rectangle(destX, destY, m_MeterFaceImage.Width, m_MeterFaceImage.Height);
 			g.DrawImage(m_MeterFaceImage, destRect, 0, 0, m_MeterFaceImage.Width, m_MeterFaceImage.Height, GraphicsUnit.Pixel, imgattr);
+			imgattr.Dispose();
 		}
 
 		protected void DrawMinorTicks( Graphics g, int radius, Rectangle rc, Point centerPoint, int tickLength )

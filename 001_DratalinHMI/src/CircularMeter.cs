@@ -213,12 +213,16 @@ namespace Dratalin.HMI
 
 					if ( m_BorderStyle != BorderStyle.None )
 					{
+						sBrush.Dispose();
 						sBrush = new SolidBrush(m_BorderColor);
 						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Top, m_BorderRectangle.Width, m_BorderSize);
 						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Top, m_BorderSize, m_BorderRectangle.Height);
                
 						if ( m_BorderStyle == BorderStyle.Fixed3D )
+						{
+							sBrush.Dispose();
 							sBrush = new SolidBrush( m_BorderShadowColor );
+						}
 
 						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Bottom - m_BorderSize, m_BorderRectangle.Width, m_BorderSize);
 						g.FillRectangle(sBrush, m_BorderRectangle.Right - m_BorderSize, m_BorderRectangle.Top + m_BorderSize, m_BorderSize, m_BorderRectangle.Height - m_BorderSize);
@@ -252,6 +256,7 @@ namespace Dratalin.HMI
 			}
 			catch
 			{
+				sBrush.Dispose();
 				sBrush = new SolidBrush( BackColor );
 				g.FillRectangle ( sBrush, this.ClientRectangle );
 			}
@@ -300,10 +305,17 @@ namespace Dratalin.HMI
 							for ( int i = 0; i < len; i ++ )
 							{
 								try { sum += (double)Convert.ChangeType ( arr.GetValue(i), TypeCode.Double, null ); }
-								catch { break; }
+								catch { sum = double.NaN; break; }
 							}
 
-							m_value = sum / (double)len;
+							// An element that fails to convert, or an empty array, keeps m_value;
+							// the average is clamped to the scale like a single value.
+							if ( !double.IsNaN ( sum / (double)len ) )
+							{
+								m_value = sum / (double)len;
+								if ( m_value < (double)_scale.MinValue ) m_value = (double)_scale.MinValue;
+								if ( m_value > (double)_scale.MaxValue ) m_value = (double)_scale.MaxValue;
+							}
 						}
 					}
 					else

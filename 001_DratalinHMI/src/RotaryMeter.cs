@@ -147,6 +147,7 @@ namespace Dratalin.HMI
 				if (m_borderStyle != BorderStyle.None)
 				{
 					// Draw sides
+					brush.Dispose();
 					brush = new SolidBrush(m_borderColor);
 					// Top and left edges use the border color. Bottom and right use the shadow
 					// color only for Fixed3D and otherwise reuse the border brush.
@@ -156,6 +157,7 @@ namespace Dratalin.HMI
 					//create ComboBox Border Style
 					if( BorderStyle == System.Windows.Forms.BorderStyle.Fixed3D)
 					{
+						brush.Dispose();
 						brush = new SolidBrush(m_borderShadowColor);
 					}
 
@@ -210,6 +212,7 @@ namespace Dratalin.HMI
 			catch
 			{
 				// Clear with background color
+				brush.Dispose();
 				brush = new SolidBrush(this.BackColor);
 				graph.FillRectangle(brush, this.ClientRectangle);
 			}

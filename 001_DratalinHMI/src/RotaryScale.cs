@@ -194,6 +194,7 @@ namespace Dratalin.HMI {
 			// borderShadowColor, which gives a raised edge.
 			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Top, rectangle.Right, rectangle.Top);
 			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Top, rectangle.Left, rectangle.Bottom);
+			borderShadowPen.Dispose();
 			borderShadowPen = new Pen(borderShadowColor);
 			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Bottom, rectangle.Right, rectangle.Bottom);
 			g.DrawLine(borderShadowPen, rectangle.Right, rectangle.Top, rectangle.Right, rectangle.Bottom);
@@ -208,7 +209,7 @@ namespace Dratalin.HMI {
 			Region oldClip = g.Clip;
 			// The clip keeps ticks and labels that scroll past the ends from drawing outside the
 			// scale.
-			g.Clip = new Region(rectangle);
+			g.SetClip(rectangle);
 
 			if (vertical) {
 				DrawVertical(g,rectangle,value,pointer);
@@ -218,6 +219,7 @@ namespace Dratalin.HMI {
 
 			// restore clip
 			g.Clip = oldClip;
+			oldClip.Dispose();
 
 		}
 
