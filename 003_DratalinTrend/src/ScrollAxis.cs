@@ -14,7 +14,7 @@ namespace Dratalin.Trend
 		/// <summary>
 		/// Holds one explicit value and label pair for a tick, as SetTickLabels uses.
 		/// </summary>
-		public TickLabel(double v, string l) {
+		public TickLabel(double value, string label) {
 		}
 	}
 
