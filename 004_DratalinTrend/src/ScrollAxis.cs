@@ -219,10 +219,10 @@ namespace Dratalin.Trend
 		}
 
 		/// <summary>
-		/// The method is protected and takes whether the axis is vertical, so both axis subclasses
-		/// can call it with their own orientation.
+		/// The method is protected and takes whether the axis is logarithmic, so both axis subclasses
+		/// can call it when their axis type changes.
 		/// </summary>
-		protected void SetLogProperties(bool vertical)
+		protected void SetLogProperties(bool logarithmic)
 		{
 
 		}

@@ -551,10 +551,10 @@ namespace Dratalin.Trend
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Rectangle PlotRectangle
 		{
-			// Rectangle is a struct, so callers get a copy of the stored plot field, and changing
+			// Rectangle is a struct, so callers get a copy of the stored plotRect field, and changing
 			// the returned value does not move the plot area. Hidden serialization keeps this
 			// layout value out of generated code.
-			get { return plot ; }
+			get { return plotRect ; }
 		}
 
 		/// <summary>
@@ -565,9 +565,9 @@ namespace Dratalin.Trend
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Rectangle TitleRectangle
 		{
-			// Returns a copy of the title field, as PlotRectangle does. The getters below follow
-			// the same pattern for legend, xaxis, ylaxis and yraxis.
-			get { return title ; }
+			// Returns a copy of the titleRect field, as PlotRectangle does. The getters below follow
+			// the same pattern for the legend and axis rectangles.
+			get { return titleRect ; }
 		}
 
 		/// <summary>
@@ -578,7 +578,7 @@ namespace Dratalin.Trend
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Rectangle LegendRectangle
 		{
-			get { return legend ; }
+			get { return legendRect ; }
 		}
 
 		/// <summary>
@@ -589,7 +589,7 @@ namespace Dratalin.Trend
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Rectangle XAxisRectangle
 		{
-			get { return xaxis ; }
+			get { return xAxisRect ; }
 		}
 
 		/// <summary>
@@ -600,7 +600,7 @@ namespace Dratalin.Trend
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Rectangle LeftYAxisRectangle
 		{
-			get { return ylaxis ; }
+			get { return leftYAxisRect ; }
 		}
 
 		/// <summary>
@@ -611,7 +611,7 @@ namespace Dratalin.Trend
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Rectangle RightYAxisRectangle
 		{
-			get { return yraxis ; }
+			get { return rightYAxisRect ; }
 		}
 
 		public void Operate()
