@@ -385,8 +385,8 @@ namespace Dratalin
 			else
 				m_AmountRead += m_SerialPort.InBufferCount;
 
-			byte[] ba = null;
-			ASCIIEncoding a = new System.Text.ASCIIEncoding();
+			byte[] readbytes = null;
+			ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
 			
 			// check if we are already done...
 			if(m_ResponseLength == 0 && m_TerminatorType == TerminatorTypeValues.None) 
@@ -403,28 +403,28 @@ namespace Dratalin
 					m_bDoneReading = true;
 
 					// get the input array of bytes
-					ba = m_SerialPort.InputArray();
+					readbytes = m_SerialPort.InputArray();
 					// Each byte gives one character of m_Received, so an empty text means that these
 					// bytes start the reply.
-					m_ReceivedBytes = m_Received.Length == 0 ? ba
-						: m_ReceivedBytes.Concat(ba).ToArray();
+					m_ReceivedBytes = m_Received.Length == 0 ? readbytes
+						: m_ReceivedBytes.Concat(readbytes).ToArray();
 
 					// get a string if they want one
-					m_Received += a.GetString(ba, 0, ba.Length);
+					m_Received += ascii.GetString(readbytes, 0, readbytes.Length);
 				}
 			}
 			else // then terminator
 			{
 				// get the input array of bytes
-				ba = m_SerialPort.InputArray();
+				readbytes = m_SerialPort.InputArray();
 				// An event whose bytes an earlier one already took finds none.
-				if(ba == null)
+				if(readbytes == null)
 					return;
-				m_ReceivedBytes = m_Received.Length == 0 ? ba
-					: m_ReceivedBytes.Concat(ba).ToArray();
+				m_ReceivedBytes = m_Received.Length == 0 ? readbytes
+					: m_ReceivedBytes.Concat(readbytes).ToArray();
 
 				// get a string if they want one
-				m_Received += a.GetString(ba, 0, ba.Length);
+				m_Received += ascii.GetString(readbytes, 0, readbytes.Length);
 
 				// This is always true here. CRLF needs the accumulated text to end with CR LF.
 				// Each single-character terminator completes the reply once that character appears

@@ -345,29 +345,29 @@ namespace Dratalin
 						// A copy is used so OutputString keeps its value without the terminator.
 						// AT with CRLF goes out as AT followed by CR and LF. None adds nothing,
 						// and byte output is never changed.
-						string m_TempStr = m_OutputStr;
+						string toSend = m_OutputStr;
 
 						switch(m_TerminatorType)
 						{
 							case TerminatorTypeValues.CR:
-								m_TempStr = m_TempStr + '\r';
+								toSend = toSend + '\r';
 								break;
 							case TerminatorTypeValues.LF:
-								m_TempStr = m_TempStr + '\n';
+								toSend = toSend + '\n';
 								break;
 							case TerminatorTypeValues.CRLF:
-								m_TempStr = m_TempStr + '\r';
-								m_TempStr = m_TempStr + '\n';
+								toSend = toSend + '\r';
+								toSend = toSend + '\n';
 								break;
 							case TerminatorTypeValues.NULL:
-								m_TempStr = m_TempStr + '\0';
+								toSend = toSend + '\0';
 								break;
 							case TerminatorTypeValues.FormFeed:
-								m_TempStr = m_TempStr + '\f';
+								toSend = toSend + '\f';
 								break;
 						}
 
-						m_SerialPort.Output(m_TempStr);
+						m_SerialPort.Output(toSend);
 					}
      
 					// if they want a response...
@@ -482,7 +482,7 @@ namespace Dratalin
 			else
 				m_AmountRead += m_SerialPort.InBufferCount;
 
-			ASCIIEncoding a = new System.Text.ASCIIEncoding();
+			ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
 			byte[] readbytes = null;
 
 			// check if we are already done...
@@ -503,7 +503,7 @@ namespace Dratalin
 					// these bytes start the reply.
 					m_ReceivedBytes = m_Received.Length == 0 ? readbytes
 						: m_ReceivedBytes.Concat(readbytes).ToArray();
-					m_Received += a.GetString(readbytes, 0, readbytes.Length);
+					m_Received += ascii.GetString(readbytes, 0, readbytes.Length);
 				}
 			}
 			else // then terminator
@@ -515,7 +515,7 @@ namespace Dratalin
 				m_ReceivedBytes = m_Received.Length == 0 ? readbytes
 					: m_ReceivedBytes.Concat(readbytes).ToArray();
 				// string version
-				m_Received += a.GetString(readbytes, 0, readbytes.Length);
+				m_Received += ascii.GetString(readbytes, 0, readbytes.Length);
 
 				// This is always true here. CRLF must end the accumulated text. Each
 				// single-character terminator completes the reply once it appears anywhere in the
