@@ -266,7 +266,7 @@ namespace Dratalin
 				if(m_SerialPort == null)
 				{
 					// create our serial port object to use the desired port
-					m_SerialPort = new SerialIO.SerialPort((int)m_CommPort,  (int)m_BaudRate, parity, m_DataBits, (int)m_StopBits);
+					m_SerialPort = new SerialIO.SerialPort(m_CommPort,  (int)m_BaudRate, parity, m_DataBits, (int)m_StopBits);
 					// turn off or on infrared support
 					m_SerialPort.IREnable = m_IREnable;
                     // Set up the hooks
@@ -292,7 +292,7 @@ namespace Dratalin
 					{ 
 						// A timeout of zero or less leaves the timer off, so the listener waits
 						// for data with no TimeOut.
-						m_readTimer.Interval = (int) m_ReadTimeOut;
+						m_readTimer.Interval = m_ReadTimeOut;
 						m_readTimer.Enabled = true;
 					}
 				}

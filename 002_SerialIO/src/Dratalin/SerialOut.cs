@@ -310,7 +310,7 @@ namespace Dratalin
 				if(m_SerialPort == null)
 				{
 					// create our serial port object to use the desired port
-					m_SerialPort = new SerialIO.SerialPort((int)m_CommPort,  (int)m_BaudRate, parity, m_DataBits, (int)m_StopBits);
+					m_SerialPort = new SerialIO.SerialPort(m_CommPort,  (int)m_BaudRate, parity, m_DataBits, (int)m_StopBits);
 					// turn off or on infrared support
 					m_SerialPort.IREnable = m_IREnable;
 					// we have to consider the TX cycle
@@ -378,7 +378,7 @@ namespace Dratalin
 						// no TimeOut.
 						if(m_ReadTimeOut > 0) // this needs to be closed on a timeout so if no response
 						{ 
-							m_readTimer.Interval = (int) m_ReadTimeOut;
+							m_readTimer.Interval = m_ReadTimeOut;
 							m_readTimer.Enabled = true;
 						}
 					}

@@ -428,7 +428,7 @@ namespace SerialIO
                 {
                     PortOpen = false;
                 }//if
-                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | (uint)GENERIC_WRITE, 
+                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | GENERIC_WRITE, 
                     0, 0, OPEN_EXISTING, 0, 0);
                 if (m_Handle == INVALID_HANDLE_VALUE) 
                 {
@@ -765,7 +765,7 @@ namespace SerialIO
                 }//if
                 // open up the comm port and get a handle for it
                 // exclusive access
-                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | (uint)GENERIC_WRITE, 
+                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | GENERIC_WRITE, 
                     0, 0, OPEN_EXISTING, 0, 0);
                 // if the port was opened successfully then continue
                 if (m_Handle != INVALID_HANDLE_VALUE) 
@@ -959,7 +959,7 @@ namespace SerialIO
 
             SetBits(ref dcb);
             dcb.StopBits = m_StopBits;
-            dcb.ByteSize = (byte)m_DataBits;
+            dcb.ByteSize = m_DataBits;
             dcb.Parity = m_Parity;
             dcb.BitRate = BitRate;
             // The standard XON (DC1) and XOFF (DC3) characters for software flow control.
