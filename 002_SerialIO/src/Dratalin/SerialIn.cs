@@ -329,8 +329,7 @@ namespace Dratalin
 			
 			if (!m_bDoneReading && TimeOut != null)
 			{
-				EventArgs eV = new EventArgs();
-				TimeOut(this, eV);
+				TimeOut(this, new EventArgs());
 			}
 			m_bDoneReading = true;
 			m_Received = "";
@@ -350,8 +349,7 @@ namespace Dratalin
 			// no DataReady.
 			if(m_status == "No Errors" && m_AmountRead > 0 && DataReady != null)
 			{
-				EventArgs eV = new EventArgs();
-				DataReady(this, eV);
+				DataReady(this, new EventArgs());
 			}
 		}
 
@@ -361,8 +359,7 @@ namespace Dratalin
 		{
 			if (ErrorEvent != null)
 			{
-				EventArgs eV = new EventArgs();
-				ErrorEvent(this, eV);
+				ErrorEvent(this, new EventArgs());
 			}
 		}
 

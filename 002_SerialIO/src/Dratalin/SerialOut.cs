@@ -425,8 +425,7 @@ namespace Dratalin
 			
 			if (!m_bDoneReading && TimeOut != null)
 			{
-				EventArgs eV = new EventArgs();
-				TimeOut(this, eV);
+				TimeOut(this, new EventArgs());
 			}
 			m_bDoneReading = true;
 			m_Received = "";
@@ -447,8 +446,7 @@ namespace Dratalin
 			// terminator counts 2, falls to 0 and raises nothing.
 			if(m_status == "No Errors" && m_AmountRead > 0 && DataReady != null)
 			{
-				EventArgs eV = new EventArgs();
-				DataReady(this, eV);
+				DataReady(this, new EventArgs());
 			}
 		}
 
@@ -458,8 +456,7 @@ namespace Dratalin
 		{
 			if (ErrorEvent != null)
 			{
-				EventArgs eV = new EventArgs();
-				ErrorEvent(this, eV);
+				ErrorEvent(this, new EventArgs());
 			}
 		}
 

@@ -897,8 +897,7 @@ namespace SerialIO
                         // BeginInvoke posts and returns at once, so the reader never waits for the
                         // handler. One post is made per nonzero read, so a handler may find the
                         // buffer already taken by an earlier one.
-                        EventHandler eh = new EventHandler(RaiseOnComm);
-                        m_invoker.BeginInvoke(eh);
+                        m_invoker.BeginInvoke(new EventHandler(RaiseOnComm));
                     }//if
                 }//if
                 // Yields the CPU between polls.
@@ -1068,8 +1067,7 @@ namespace SerialIO
         {
             if (m_Handle != INVALID_HANDLE_VALUE) 
             {
-                int result = CloseHandle(m_Handle);
-                if (result < 0) 
+                if (CloseHandle(m_Handle) < 0) 
                 {
                     throw new Exception("Unable to close serial port.");
                 }//if
