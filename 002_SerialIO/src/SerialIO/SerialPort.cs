@@ -171,7 +171,7 @@ namespace SerialIO
         /// -1 means closed. PortOpen and most setters test this value, and Close returns -1 so
         /// callers can reset the handle in one assignment.
         /// </summary>
-        private int m_Handle = -1;
+        private int m_Handle = INVALID_HANDLE_VALUE;
         private int m_Port = 1;
         private byte m_DataBits = 8;
         private int m_BaudRate = 9600;
@@ -1072,7 +1072,7 @@ namespace SerialIO
                     throw new Exception("Unable to close serial port.");
                 }//if
             }//if
-            return -1;
+            return INVALID_HANDLE_VALUE;
         }//Close
 
         /// <summary>
