@@ -266,7 +266,7 @@ namespace Dratalin
 				if(m_SerialPort == null)
 				{
 					// create our serial port object to use the desired port
-					m_SerialPort = new SerialIO.SerialPort((int)m_CommPort,  (int)m_BaudRate, parity, m_DataBits, (int)m_StopBits);
+					m_SerialPort = new SerialIO.SerialPort(m_CommPort,  (int)m_BaudRate, parity, m_DataBits, (int)m_StopBits);
 					// turn off or on infrared support
 					m_SerialPort.IREnable = m_IREnable;
                     // Set up the hooks
@@ -292,7 +292,7 @@ namespace Dratalin
 					{ 
 						// A timeout of zero or less leaves the timer off, so the listener waits
 						// for data with no TimeOut.
-						m_readTimer.Interval = (int) m_ReadTimeOut;
+						m_readTimer.Interval = m_ReadTimeOut;
 						m_readTimer.Enabled = true;
 					}
 				}
@@ -329,8 +329,7 @@ namespace Dratalin
 			
 			if (!m_bDoneReading && TimeOut != null)
 			{
-				EventArgs eV = new EventArgs();
-				TimeOut(this, eV);
+				TimeOut(this, new EventArgs());
 			}
 			m_bDoneReading = true;
 			m_Received = "";
@@ -350,8 +349,7 @@ namespace Dratalin
 			// no DataReady.
 			if(m_status == "No Errors" && m_AmountRead > 0 && DataReady != null)
 			{
-				EventArgs eV = new EventArgs();
-				DataReady(this, eV);
+				DataReady(this, new EventArgs());
 			}
 		}
 
@@ -361,8 +359,7 @@ namespace Dratalin
 		{
 			if (ErrorEvent != null)
 			{
-				EventArgs eV = new EventArgs();
-				ErrorEvent(this, eV);
+				ErrorEvent(this, new EventArgs());
 			}
 		}
 
@@ -385,8 +382,8 @@ namespace Dratalin
 			else
 				m_AmountRead += m_SerialPort.InBufferCount;
 
-			byte[] ba = null;
-			ASCIIEncoding a = new System.Text.ASCIIEncoding();
+			byte[] readbytes = null;
+			ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
 			
 			// check if we are already done...
 			if(m_ResponseLength == 0 && m_TerminatorType == TerminatorTypeValues.None) 
@@ -403,28 +400,28 @@ namespace Dratalin
 					m_bDoneReading = true;
 
 					// get the input array of bytes
-					ba = m_SerialPort.InputArray();
+					readbytes = m_SerialPort.InputArray();
 					// Each byte gives one character of m_Received, so an empty text means that these
 					// bytes start the reply.
-					m_ReceivedBytes = m_Received.Length == 0 ? ba
-						: m_ReceivedBytes.Concat(ba).ToArray();
+					m_ReceivedBytes = m_Received.Length == 0 ? readbytes
+						: m_ReceivedBytes.Concat(readbytes).ToArray();
 
 					// get a string if they want one
-					m_Received += a.GetString(ba, 0, ba.Length);
+					m_Received += ascii.GetString(readbytes, 0, readbytes.Length);
 				}
 			}
 			else // then terminator
 			{
 				// get the input array of bytes
-				ba = m_SerialPort.InputArray();
+				readbytes = m_SerialPort.InputArray();
 				// An event whose bytes an earlier one already took finds none.
-				if(ba == null)
+				if(readbytes == null)
 					return;
-				m_ReceivedBytes = m_Received.Length == 0 ? ba
-					: m_ReceivedBytes.Concat(ba).ToArray();
+				m_ReceivedBytes = m_Received.Length == 0 ? readbytes
+					: m_ReceivedBytes.Concat(readbytes).ToArray();
 
 				// get a string if they want one
-				m_Received += a.GetString(ba, 0, ba.Length);
+				m_Received += ascii.GetString(readbytes, 0, readbytes.Length);
 
 				// This is always true here. CRLF needs the accumulated text to end with CR LF.
 				// Each single-character terminator completes the reply once that character appears

@@ -171,7 +171,7 @@ namespace SerialIO
         /// -1 means closed. PortOpen and most setters test this value, and Close returns -1 so
         /// callers can reset the handle in one assignment.
         /// </summary>
-        private int m_Handle = -1;
+        private int m_Handle = INVALID_HANDLE_VALUE;
         private int m_Port = 1;
         private byte m_DataBits = 8;
         private int m_BaudRate = 9600;
@@ -428,7 +428,7 @@ namespace SerialIO
                 {
                     PortOpen = false;
                 }//if
-                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | (uint)GENERIC_WRITE, 
+                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | GENERIC_WRITE, 
                     0, 0, OPEN_EXISTING, 0, 0);
                 if (m_Handle == INVALID_HANDLE_VALUE) 
                 {
@@ -765,7 +765,7 @@ namespace SerialIO
                 }//if
                 // open up the comm port and get a handle for it
                 // exclusive access
-                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | (uint)GENERIC_WRITE, 
+                m_Handle = CreateFile("COM" + m_Port.ToString() + ":", GENERIC_READ | GENERIC_WRITE, 
                     0, 0, OPEN_EXISTING, 0, 0);
                 // if the port was opened successfully then continue
                 if (m_Handle != INVALID_HANDLE_VALUE) 
@@ -897,8 +897,7 @@ namespace SerialIO
                         // BeginInvoke posts and returns at once, so the reader never waits for the
                         // handler. One post is made per nonzero read, so a handler may find the
                         // buffer already taken by an earlier one.
-                        EventHandler eh = new EventHandler(RaiseOnComm);
-                        m_invoker.BeginInvoke(eh);
+                        m_invoker.BeginInvoke(new EventHandler(RaiseOnComm));
                     }//if
                 }//if
                 // Yields the CPU between polls.
@@ -959,7 +958,7 @@ namespace SerialIO
 
             SetBits(ref dcb);
             dcb.StopBits = m_StopBits;
-            dcb.ByteSize = (byte)m_DataBits;
+            dcb.ByteSize = m_DataBits;
             dcb.Parity = m_Parity;
             dcb.BitRate = BitRate;
             // The standard XON (DC1) and XOFF (DC3) characters for software flow control.
@@ -1068,13 +1067,12 @@ namespace SerialIO
         {
             if (m_Handle != INVALID_HANDLE_VALUE) 
             {
-                int result = CloseHandle(m_Handle);
-                if (result < 0) 
+                if (CloseHandle(m_Handle) < 0) 
                 {
                     throw new Exception("Unable to close serial port.");
                 }//if
             }//if
-            return -1;
+            return INVALID_HANDLE_VALUE;
         }//Close
 
         /// <summary>
