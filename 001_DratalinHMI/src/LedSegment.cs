@@ -152,21 +152,21 @@ namespace Dratalin.HMI
         /// </summary>
         private void DrawSegments(Graphics g)
         {
-            SolidBrush onBrush = new SolidBrush(m_OffColor);
+            SolidBrush brush = new SolidBrush(m_OffColor);
             for (int i = 0; i < 8; i++)
             {
-                onBrush.Dispose();
+                brush.Dispose();
                 if (m_SegmentOnOff[i])
                 {
-                    onBrush = new SolidBrush(m_OnColor);
+                    brush = new SolidBrush(m_OnColor);
                 }
                 else
                 {
-                    onBrush = new SolidBrush(m_OffColor);
+                    brush = new SolidBrush(m_OffColor);
                 }
-                g.FillPolygon(onBrush, m_SegmentPoint[i]);
+                g.FillPolygon(brush, m_SegmentPoint[i]);
             }
-            onBrush.Dispose();
+            brush.Dispose();
         }
 
         /// <summary>
