@@ -349,7 +349,7 @@ namespace Dratalin.HMI
                         break;
                     case 1:
                         m_SegmentPoint[i][0].X = rc.Right;
-                        m_SegmentPoint[i][0].Y = rc.Top + 1;
+                        m_SegmentPoint[i][0].Y = rc.Top + gap;
                         m_SegmentPoint[i][1].X = rc.Right;
                         m_SegmentPoint[i][1].Y = (rc.Top + rc.Bottom) / 2 - gap;
                         m_SegmentPoint[i][2].X = m_SegmentPoint[i][1].X - seg;
