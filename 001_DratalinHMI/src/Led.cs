@@ -203,14 +203,13 @@ namespace Dratalin.HMI
                 // px wide.
                 r.Inflate((int)(-0.1 * r.Width), (int)(-0.1 * r.Width));
 
-                // x is the left margin and y is the right margin. Shifting by half their
-                // difference centres the lamp horizontally. For example, x=5 and y=15 gives a
-                // shift of 5 px.
-                int x = r.Left - ClientRectangle.Left;
-                int y = ClientRectangle.Right - r.Right;
-                if (x != y)
+                // Shifting by half the difference of the left and right margins centres the lamp
+                // horizontally. For example, margins of 5 and 15 give a shift of 5 px.
+                int leftMargin = r.Left - ClientRectangle.Left;
+                int rightMargin = ClientRectangle.Right - r.Right;
+                if (leftMargin != rightMargin)
                 {
-                    r.Offset((y - x) / 2, 0);
+                    r.Offset((rightMargin - leftMargin) / 2, 0);
                 }
 
                 // draw the shape
