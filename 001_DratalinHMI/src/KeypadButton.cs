@@ -361,7 +361,7 @@ namespace Dratalin.HMI
 				g.FillPolygon(br, points);
 
 				// Now set background color depending on button state + enabled flag
-				rcSwitch.Offset((int)m_BorderSize,(int)m_BorderSize);
+				rcSwitch.Offset(m_BorderSize,m_BorderSize);
 				rcSwitch.Height -= 2*m_BorderSize; 
 				rcSwitch.Width -= 2*m_BorderSize;
 				br.Dispose();

@@ -121,13 +121,13 @@ namespace Dratalin.HMI
 				// giving a sunken frame.
 				brush.Dispose();
 				brush  = new SolidBrush(m_BorderShadowColor);
-				g.FillRectangle(brush, rect.Left, rect.Top, rect.Width, (int)m_BorderSize);
-				g.FillRectangle(brush, rect.Left, rect.Top, (int)m_BorderSize, rect.Height);
+				g.FillRectangle(brush, rect.Left, rect.Top, rect.Width, m_BorderSize);
+				g.FillRectangle(brush, rect.Left, rect.Top, m_BorderSize, rect.Height);
 
 				brush.Dispose();
 				brush = new SolidBrush(m_BorderColor);
-				g.FillRectangle(brush, rect.Left, rect.Bottom - m_BorderSize, rect.Width, (int)m_BorderSize);
-				g.FillRectangle(brush,	rect.Right - m_BorderSize, rect.Top + m_BorderSize, (int)m_BorderSize, rect.Height - m_BorderSize);
+				g.FillRectangle(brush, rect.Left, rect.Bottom - m_BorderSize, rect.Width, m_BorderSize);
+				g.FillRectangle(brush,	rect.Right - m_BorderSize, rect.Top + m_BorderSize, m_BorderSize, rect.Height - m_BorderSize);
 
 				foreach ( Control c in this.Controls )
 				{
