@@ -396,8 +396,7 @@ namespace Dratalin.HMI
         {
             try
             {
-                bool b = Convert.ToBoolean(e);
-                Checked = b;
+                Checked = Convert.ToBoolean(e);
             }
             catch
             {}

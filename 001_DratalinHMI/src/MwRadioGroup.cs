@@ -303,8 +303,7 @@ namespace Dratalin.HMI
 			if ( e.KeyChar == ' ' || e.KeyChar == '\r' )
 			{
 				// Space or Enter on a button is passed to the group as a Tab character key press.
-				KeyPressEventArgs ke = new KeyPressEventArgs( (char)9 );
-				OnKeyPress( ke );
+				OnKeyPress( new KeyPressEventArgs( (char)9 ) );
 			}
 		}
 
