@@ -173,7 +173,7 @@ namespace Dratalin.HMI
 				m_paintBuffer.Init(e, ClientRectangle, m_bitmap);
 			}
 			Graphics g = m_paintBuffer.Graphics;
-			SolidBrush p = new SolidBrush(BackColor);
+			SolidBrush brush = new SolidBrush(BackColor);
 			try
 			{
 				// Background, border and captions are drawn only on a full repaint or on the first
@@ -187,19 +187,19 @@ namespace Dratalin.HMI
 					Rectangle r = rc;
 					if(m_BorderStyle != BorderStyle.None)
 					{
-						p.Dispose();
-						p = new SolidBrush(m_BorderColor);
-						g.FillRectangle(p, r.Left, r.Top, r.Width, m_BorderSize);
-						g.FillRectangle(p, r.Left, r.Top, m_BorderSize, r.Height);
+						brush.Dispose();
+						brush = new SolidBrush(m_BorderColor);
+						g.FillRectangle(brush, r.Left, r.Top, r.Width, m_BorderSize);
+						g.FillRectangle(brush, r.Left, r.Top, m_BorderSize, r.Height);
 						// Fixed3D draws the bottom and right edges in the shadow colour; other
 						// styles draw all four edges in the border colour.
 						if(m_BorderStyle == BorderStyle.Fixed3D)
 						{
-							p.Dispose();
-							p = new SolidBrush(m_BorderShadowColor);
+							brush.Dispose();
+							brush = new SolidBrush(m_BorderShadowColor);
 						}
-						g.FillRectangle(p, r.Left, r.Bottom-m_BorderSize, r.Width, m_BorderSize);
-						g.FillRectangle(p, r.Right-m_BorderSize, r.Top+m_BorderSize, m_BorderSize, r.Height-m_BorderSize);
+						g.FillRectangle(brush, r.Left, r.Bottom-m_BorderSize, r.Width, m_BorderSize);
+						g.FillRectangle(brush, r.Right-m_BorderSize, r.Top+m_BorderSize, m_BorderSize, r.Height-m_BorderSize);
 					}
 
 					if(m_caption.Visible)
@@ -218,11 +218,11 @@ namespace Dratalin.HMI
 			catch
 			{
 				// Any drawing failure leaves a plain background instead of a half-drawn readout.
-				p.Dispose();
-				p = new SolidBrush(BackColor);
-				g.FillRectangle(p, ClientRectangle);
+				brush.Dispose();
+				brush = new SolidBrush(BackColor);
+				g.FillRectangle(brush, ClientRectangle);
 			}
-			p.Dispose();
+			brush.Dispose();
 			m_paintBuffer.Flush(false);
 			// Reset so the next paint not triggered by a Value change redraws everything.
 			m_repaint = true;
@@ -806,7 +806,7 @@ namespace Dratalin.HMI
 			}
 
 			int j = 0;
-			char s;
+			char separator;
 			int numZeros = 0;
 			// Only the shortfall is blanked; when the string has more characters than segments,
 			// the extra trailing characters are not shown.
@@ -824,9 +824,9 @@ namespace Dratalin.HMI
 			{
 				m_Segments[i].Value = values[j].ToString();
 				// Only the first character of the culture's separator is matched.
-				s = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0];
+				separator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0];
 				
-				if (j + 1 < values.Length && values[j + 1] == s)
+				if (j + 1 < values.Length && values[j + 1] == separator)
 				{
 					m_Segments[i].DecimalPoint = true;
 					j++; // skip decimal point character so counting is synched with segments
