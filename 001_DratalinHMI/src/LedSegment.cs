@@ -152,21 +152,21 @@ namespace Dratalin.HMI
         /// </summary>
         private void DrawSegments(Graphics g)
         {
-            SolidBrush onBrush = new SolidBrush(m_OffColor);
+            SolidBrush brush = new SolidBrush(m_OffColor);
             for (int i = 0; i < 8; i++)
             {
-                onBrush.Dispose();
+                brush.Dispose();
                 if (m_SegmentOnOff[i])
                 {
-                    onBrush = new SolidBrush(m_OnColor);
+                    brush = new SolidBrush(m_OnColor);
                 }
                 else
                 {
-                    onBrush = new SolidBrush(m_OffColor);
+                    brush = new SolidBrush(m_OffColor);
                 }
-                g.FillPolygon(onBrush, m_SegmentPoint[i]);
+                g.FillPolygon(brush, m_SegmentPoint[i]);
             }
-            onBrush.Dispose();
+            brush.Dispose();
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace Dratalin.HMI
                         break;
                     case 1:
                         m_SegmentPoint[i][0].X = rc.Right;
-                        m_SegmentPoint[i][0].Y = rc.Top + 1;
+                        m_SegmentPoint[i][0].Y = rc.Top + gap;
                         m_SegmentPoint[i][1].X = rc.Right;
                         m_SegmentPoint[i][1].Y = (rc.Top + rc.Bottom) / 2 - gap;
                         m_SegmentPoint[i][2].X = m_SegmentPoint[i][1].X - seg;
