@@ -99,13 +99,13 @@ namespace Dratalin.HMI
 				Font scaledFont = new Font(font.Name, font.Size * m_fontRatio, font.Style);
 				// Right-aligns by placing the text start at the rectangle's right edge minus the
 				// measured width; text wider than the rectangle starts left of rect.X.
-				float x = (float) rect.X + (rect.Width - g.MeasureString(str, scaledFont).Width);
+				float x = rect.X + (rect.Width - g.MeasureString(str, scaledFont).Width);
 				g.DrawString(str, scaledFont, brush, x, rect.Y);
 				scaledFont.Dispose();
 			} 
 			else 
 			{
-				float x = (float) rect.X + (rect.Width - g.MeasureString(str, font).Width);
+				float x = rect.X + (rect.Width - g.MeasureString(str, font).Width);
 				g.DrawString(str, font, brush, x, rect.Y);
 			}
     }
@@ -122,13 +122,13 @@ namespace Dratalin.HMI
 				Font scaledFont = new Font(font.Name, font.Size * m_fontRatio, font.Style);
 				// Centres horizontally, e.g. a 100-wide rect at X=10 with 40-wide text gives x =
 				// 10 + 30 = 40; only X is adjusted, and Y stays at the rectangle top.
-				float x = (float) rect.X + (rect.Width - g.MeasureString(str, scaledFont).Width) / 2;
+				float x = rect.X + (rect.Width - g.MeasureString(str, scaledFont).Width) / 2;
 				g.DrawString(str, scaledFont, brush, x, rect.Y);
 				scaledFont.Dispose();
 			} 
 			else 
 			{
-				float x = (float) rect.X + (rect.Width - g.MeasureString(str, font).Width) / 2;
+				float x = rect.X + (rect.Width - g.MeasureString(str, font).Width) / 2;
 				g.DrawString(str, font, brush, x, rect.Y);
 			}
     }
@@ -154,7 +154,7 @@ namespace Dratalin.HMI
       string str, 
       Font font)
     {
-      float x = (float) rect.X + (rect.Width - g.MeasureString(str, font).Width);
+      float x = rect.X + (rect.Width - g.MeasureString(str, font).Width);
       g.DrawString(str, font, brush, x, rect.Y);
     }
 
