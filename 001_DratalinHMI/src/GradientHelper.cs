@@ -121,24 +121,24 @@ namespace Dratalin.HMI
 		/// </summary>
 		internal static void FillGradientRectangle(Graphics g, Rectangle rc, Color StartColor, Color EndColor, Gradient Gradient, ISite Site)
 		{
-			SolidBrush brush1 = new SolidBrush(StartColor);
+			SolidBrush brush = new SolidBrush(StartColor);
 			if (Gradient == Gradient.None)
 			{
-				g.FillRectangle(brush1, rc);
+				g.FillRectangle(brush, rc);
 			}
 			else
 				if (Site != null && Site.DesignMode)
 			{
 				// Vertical blends top to bottom. Any other non-None value blends left to right.
 				if (!GradientHelper.GradientFillRect32(g, rc, StartColor, EndColor, (Gradient == Gradient.Vertical)))
-					g.FillRectangle(brush1, rc);
+					g.FillRectangle(brush, rc);
 			}
 			else
 			{
 				if (!GradientHelper.GradientFillRect(g, rc, StartColor, EndColor, (Gradient == Gradient.Vertical)))
-					g.FillRectangle(brush1, rc);
+					g.FillRectangle(brush, rc);
 			}
-			brush1.Dispose();
+			brush.Dispose();
 		}
 	}
 }
