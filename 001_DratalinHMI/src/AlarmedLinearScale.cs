@@ -90,13 +90,13 @@ namespace Dratalin.HMI
       int labelHeight = (int) GraphicsHelper.GetLabelSize(g, ((TickLabel) m_labels[0]).Label, m_font).Height;
       int i;
 
-      float fMinYLoc = (float) rc.Top;
-      float minMajorGap = (float)(rc.Bottom - rc.Top) / (float) maxTicks;
-      float minYStart = (float)rc.Right;
+      float fMinYLoc = rc.Top;
+      float minMajorGap = (float)(rc.Bottom - rc.Top) / maxTicks;
+      float minYStart = rc.Right;
       // Minor ticks reach inward from the right edge by a quarter of the label height and major
       // ticks by half, so major ticks are longer; integer division truncates, so a 13-pixel label
       // gives 3 and 6.
-      float minYEnd = (float) ( minYStart - labelHeight / 4 ) + 1.0f;
+      float minYEnd = ( minYStart - labelHeight / 4 ) + 1.0f;
       Pen minorTickPen = new Pen(m_minorTickColor);
       // The tick positions are stored in pixel coordinates on each draw so other code can map
       // them; the arrays are replaced on every paint.
@@ -108,10 +108,10 @@ namespace Dratalin.HMI
         fMinYLoc += minMajorGap;
       }
       
-      float fMajorYLoc = (float) rc.Top;
-      float majMajorGap = (float)(rc.Bottom - rc.Top) / (float) ( m_majorTickCount + 1);
-      float majYStart = (float)rc.Right;
-      float majYEnd = (float) ( majYStart -  labelHeight / 2  ) + 2.0f;
+      float fMajorYLoc = rc.Top;
+      float majMajorGap = (float)(rc.Bottom - rc.Top) / ( m_majorTickCount + 1);
+      float majYStart = rc.Right;
+      float majYEnd = ( majYStart -  labelHeight / 2  ) + 2.0f;
       Pen majorTickPen = new Pen(m_majorTickColor);
       m_majorTickYValues = new float[m_majorTickCount + 2];
       for (i = 0; i <= ( m_majorTickCount + 1); i++)
@@ -125,8 +125,8 @@ namespace Dratalin.HMI
       {
         // Labels go from the bottom up, so label 0 sits at rc.Bottom and is centred vertically on
         // it by moving up half a label height.
-        fMajorYLoc = (float) rc.Bottom - (float) (labelHeight / 2);
-        float labelX = (float) rc.Left;
+        fMajorYLoc = rc.Bottom - labelHeight / 2;
+        float labelX = rc.Left;
         SolidBrush br = new SolidBrush(m_tickLabelColor);
         for (i = 0; i <= ( m_majorTickCount + 1); i++)
         {
@@ -150,10 +150,10 @@ namespace Dratalin.HMI
       int i;
       
 
-      float fMinXLoc = (float) rc.Left;
-      float minYEnd = (float) rc.Bottom;
-      float minYStart = (float) ( minYEnd - labelHeight / 4 ) + 1.0f;
-      float minMajorGap = (float)(rc.Right - rc.Left) / (float) maxTicks;
+      float fMinXLoc = rc.Left;
+      float minYEnd = rc.Bottom;
+      float minYStart = ( minYEnd - labelHeight / 4 ) + 1.0f;
+      float minMajorGap = (float)(rc.Right - rc.Left) / maxTicks;
       Pen minorTickPen = new Pen(m_minorTickColor);
       m_minorTickXValues = new float[maxTicks + 1];
       for (i = 0; i <= maxTicks; i++)
@@ -163,10 +163,10 @@ namespace Dratalin.HMI
         fMinXLoc += minMajorGap;
       }
 
-      float fMajorXLoc = (float) rc.Left;
-      float majYEnd = (float) rc.Bottom;
-      float majYStart = (float) ( majYEnd - labelHeight / 2 ) + 2.0f;
-      float majMajorGap = (float)(rc.Right - rc.Left) / (float) ( m_majorTickCount + 1);
+      float fMajorXLoc = rc.Left;
+      float majYEnd = rc.Bottom;
+      float majYStart = ( majYEnd - labelHeight / 2 ) + 2.0f;
+      float majMajorGap = (float)(rc.Right - rc.Left) / ( m_majorTickCount + 1);
       Pen majorTickPen = new Pen(m_majorTickColor);
       m_majorTickXValues = new float[m_majorTickCount + 2];
       for (i = 0; i <= ( m_majorTickCount + 1); i++)
@@ -180,8 +180,8 @@ namespace Dratalin.HMI
       {
         // Each label rectangle is maxlength wide and centred on its tick, so the first and last
         // labels stick out by half of maxlength past rc.
-        fMajorXLoc = (float) rc.Left - (maxlength / 2);
-        float labelY = (float) rc.Top;
+        fMajorXLoc = rc.Left - (maxlength / 2);
+        float labelY = rc.Top;
         SolidBrush br = new SolidBrush(m_tickLabelColor);
         for (i = 0; i <= ( m_majorTickCount + 1); i++)
         {
