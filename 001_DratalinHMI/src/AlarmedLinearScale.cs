@@ -92,11 +92,11 @@ namespace Dratalin.HMI
 
       float fMinYLoc = rc.Top;
       float minMajorGap = (float)(rc.Bottom - rc.Top) / maxTicks;
-      float minYStart = rc.Right;
+      float minXStart = rc.Right;
       // Minor ticks reach inward from the right edge by a quarter of the label height and major
       // ticks by half, so major ticks are longer; integer division truncates, so a 13-pixel label
       // gives 3 and 6.
-      float minYEnd = ( minYStart - labelHeight / 4 ) + 1.0f;
+      float minXEnd = ( minXStart - labelHeight / 4 ) + 1.0f;
       Pen minorTickPen = new Pen(m_minorTickColor);
       // The tick positions are stored in pixel coordinates on each draw so other code can map
       // them; the arrays are replaced on every paint.
@@ -104,20 +104,20 @@ namespace Dratalin.HMI
       for (i = 0; i <= maxTicks; i++)
       {
         m_minorTickYValues[i] = fMinYLoc;
-        g.DrawLine(minorTickPen, (int) minYStart, (int) fMinYLoc, (int) (minYEnd), (int) fMinYLoc);
+        g.DrawLine(minorTickPen, (int) minXStart, (int) fMinYLoc, (int) (minXEnd), (int) fMinYLoc);
         fMinYLoc += minMajorGap;
       }
       
       float fMajorYLoc = rc.Top;
       float majMajorGap = (float)(rc.Bottom - rc.Top) / ( m_majorTickCount + 1);
-      float majYStart = rc.Right;
-      float majYEnd = ( majYStart -  labelHeight / 2  ) + 2.0f;
+      float majXStart = rc.Right;
+      float majXEnd = ( majXStart -  labelHeight / 2  ) + 2.0f;
       Pen majorTickPen = new Pen(m_majorTickColor);
       m_majorTickYValues = new float[m_majorTickCount + 2];
       for (i = 0; i <= ( m_majorTickCount + 1); i++)
       {
         m_majorTickYValues[i] = fMajorYLoc;
-        g.DrawLine(majorTickPen, (int)majYStart, (int)fMajorYLoc, (int)(majYEnd), (int)fMajorYLoc);
+        g.DrawLine(majorTickPen, (int)majXStart, (int)fMajorYLoc, (int)(majXEnd), (int)fMajorYLoc);
         fMajorYLoc += majMajorGap;
       }
 
