@@ -203,7 +203,7 @@ namespace Dratalin.HMI
     /// </summary>
     internal override String[] GetNames()
     {
-      string[] saNames = new string [] 
+      return new string [] 
       {
         "MinValue",
         "MaxValue",
@@ -221,7 +221,6 @@ namespace Dratalin.HMI
         "LabelFont",
         "LabelPrecision"
       };
-      return saNames;
     }
 
     //----- Public properties -------------------------------------------
