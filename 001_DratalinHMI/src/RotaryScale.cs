@@ -228,7 +228,7 @@ namespace Dratalin.HMI {
 			double offset = 0;
 			// Each major tick owns Height / MajorTickCount pixels, so a count of zero divides by
 			// zero and the minor tick loops below run on infinite spacing.
-			double majorTickSpace = (double)rectangle.Height / (double)m_majorTickCount;
+			double majorTickSpace = (double)rectangle.Height / m_majorTickCount;
 			// The cast truncates toward zero, so negative values round up to the tick nearer zero;
 			// with increment 10, value 23 gives tickNum 2 and value -23 gives -2.
 			int tickNum = (int)(value / m_majorTickIncrement);
@@ -248,7 +248,7 @@ namespace Dratalin.HMI {
 			// The first label sits half the visible ticks below the current tick, for example
 			// tickNum 2, count 5 and increment 10 give start 20 - 2 * 10 = 0, so labels read 0 to
 			// 50.
-			double start = tickNum * m_majorTickIncrement - ((int) m_majorTickCount / 2)* m_majorTickIncrement;
+			double start = tickNum * m_majorTickIncrement - (m_majorTickCount / 2)* m_majorTickIncrement;
 			// This builds a format such as "{0:f2}" from LabelPrecision; a negative precision
 			// yields a format string that string.Format rejects.
 			string label = string.Format("0:f{0}", m_labelPrecision);
@@ -325,7 +325,7 @@ namespace Dratalin.HMI {
 			double offset = 0;
 			// The horizontal path mirrors DrawVertical with X in place of Y; values grow to the
 			// right, so the offset is subtracted from Left instead of added to Bottom.
-			double majorTickSpace = (double)rectangle.Width / (double)m_majorTickCount;
+			double majorTickSpace = (double)rectangle.Width / m_majorTickCount;
 			int tickNum = (int)(value / m_majorTickIncrement);
 			double range = value - tickNum * m_majorTickIncrement;
 			offset = range * majorTickSpace / m_majorTickIncrement;
@@ -335,7 +335,7 @@ namespace Dratalin.HMI {
 
 			// create tick point labels
 			string [] ticks = new string [m_majorTickCount + 1];
-			double start = tickNum * m_majorTickIncrement - ((int) m_majorTickCount / 2)* m_majorTickIncrement;
+			double start = tickNum * m_majorTickIncrement - (m_majorTickCount / 2)* m_majorTickIncrement;
 			string label = string.Format("0:f{0}", m_labelPrecision);
 			string format = "{" + label + "}";
 			for (int k = 0; k <= m_majorTickCount; k++) {
