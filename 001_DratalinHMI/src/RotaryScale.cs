@@ -184,7 +184,6 @@ namespace Dratalin.HMI {
 			
 
 			// background
-			SolidBrush bgBrush = new SolidBrush(m_backColor);
 			// ControlRef must be set before drawing, since its Site is read here.
 			GradientHelper.FillGradientRectangle(g, rectangle, m_backColor ,m_BackgroundGradientColor, m_BackgroundGradient, ControlRef.Site); 
 
@@ -202,7 +201,6 @@ namespace Dratalin.HMI {
 			// border.
 			rectangle.Inflate(-1,-1);
 
-			bgBrush.Dispose();
 			borderShadowPen.Dispose();
 
 			// save clip and set new
