@@ -188,20 +188,20 @@ namespace Dratalin.HMI {
 			GradientHelper.FillGradientRectangle(g, rectangle, m_backColor ,m_BackgroundGradientColor, m_BackgroundGradient, ControlRef.Site); 
 
 		    // border
-			Pen borderShadowPen =new Pen(borderColor);
+			Pen borderPen =new Pen(borderColor);
 			// The top and left edges take borderColor and the bottom and right take
 			// borderShadowColor, which gives a raised edge.
-			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Top, rectangle.Right, rectangle.Top);
-			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Top, rectangle.Left, rectangle.Bottom);
-			borderShadowPen.Dispose();
-			borderShadowPen = new Pen(borderShadowColor);
-			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Bottom, rectangle.Right, rectangle.Bottom);
-			g.DrawLine(borderShadowPen, rectangle.Right, rectangle.Top, rectangle.Right, rectangle.Bottom);
+			g.DrawLine(borderPen, rectangle.Left, rectangle.Top, rectangle.Right, rectangle.Top);
+			g.DrawLine(borderPen, rectangle.Left, rectangle.Top, rectangle.Left, rectangle.Bottom);
+			borderPen.Dispose();
+			borderPen = new Pen(borderShadowColor);
+			g.DrawLine(borderPen, rectangle.Left, rectangle.Bottom, rectangle.Right, rectangle.Bottom);
+			g.DrawLine(borderPen, rectangle.Right, rectangle.Top, rectangle.Right, rectangle.Bottom);
 			// Shrinking by one pixel on each side keeps ticks and labels from painting over the
 			// border.
 			rectangle.Inflate(-1,-1);
 
-			borderShadowPen.Dispose();
+			borderPen.Dispose();
 
 			// save clip and set new
 			Region oldClip = g.Clip;
@@ -266,19 +266,19 @@ namespace Dratalin.HMI {
 			double tickPos = rectangle.Bottom + offset;
 			
 			// major ticks
-			int majorTickSize = rectangle.Left;
+			int majorTickStart = rectangle.Left;
 			// Ticks are as long as the pointer and minor ticks half as long, drawn inward from
 			// both the left and right edges.
-			int majorTickEnd = majorTickSize + pointer.Size;
-			int majorTickSizeMiddle = majorTickSize + pointer.Size / 2;
+			int majorTickEnd = majorTickStart + pointer.Size;
+			int majorTickMiddle = majorTickStart + pointer.Size / 2;
 
-			int rMajorTickSize = rectangle.Right;
-			int rMajorTickEnd = rMajorTickSize - pointer.Size;
-			int rMajorTickSizeMiddle = rMajorTickSize - pointer.Size / 2;
+			int rMajorTickStart = rectangle.Right;
+			int rMajorTickEnd = rMajorTickStart - pointer.Size;
+			int rMajorTickMiddle = rMajorTickStart - pointer.Size / 2;
 
 			double tickOffset = tickPos;
 
-			Rectangle tickLabel = new Rectangle(majorTickSize,0,rectangle.Width,(int)labelHeight);
+			Rectangle tickLabel = new Rectangle(majorTickStart,0,rectangle.Width,(int)labelHeight);
 			double tick;
 
 			Pen majorPen = new Pen(m_majorTickColor);
@@ -289,20 +289,20 @@ namespace Dratalin.HMI {
 			// edge, where the loop below would leave none.
 			for (i = 1; i <= m_minorTickCount; ++i) {
 				tick = tickPos + i * minorTickSpace;
-				g.DrawLine(minorPen, majorTickSize, (int)tick, majorTickSizeMiddle, (int)tick);
-				g.DrawLine(minorPen, rMajorTickSize, (int)tick, rMajorTickSizeMiddle, (int)tick);
+				g.DrawLine(minorPen, majorTickStart, (int)tick, majorTickMiddle, (int)tick);
+				g.DrawLine(minorPen, rMajorTickStart, (int)tick, rMajorTickMiddle, (int)tick);
 			}
 			for (i = 0; i <= m_majorTickCount; ++i) {
 				// Screen Y grows downward, so higher values are drawn further up the rectangle.
 				tickOffset = tickPos - i * majorTickSpace;
-				g.DrawLine(majorPen, majorTickSize, (int)tickOffset, majorTickEnd, (int)tickOffset);
-				g.DrawLine(majorPen, rMajorTickSize, (int)tickOffset, rMajorTickEnd, (int)tickOffset);
+				g.DrawLine(majorPen, majorTickStart, (int)tickOffset, majorTickEnd, (int)tickOffset);
+				g.DrawLine(majorPen, rMajorTickStart, (int)tickOffset, rMajorTickEnd, (int)tickOffset);
 
 				double t;
 				for (int j = 1; j <= m_minorTickCount; ++j) {
 					t = tickOffset - j * minorTickSpace;
-					g.DrawLine(minorPen, majorTickSize, (int)t, majorTickSizeMiddle, (int)t);
-					g.DrawLine(minorPen, rMajorTickSize, (int)t, rMajorTickSizeMiddle, (int)t);
+					g.DrawLine(minorPen, majorTickStart, (int)t, majorTickMiddle, (int)t);
+					g.DrawLine(minorPen, rMajorTickStart, (int)t, rMajorTickMiddle, (int)t);
 				}
 				// The label box is centred vertically on its tick line.
 				tickLabel.Y = (int)(tickOffset - labelHeight / 2);
@@ -350,13 +350,13 @@ namespace Dratalin.HMI {
 			double tickPos = rectangle.Left - offset;
 			
 			// major ticks
-			int majorTickSize = rectangle.Top;
-			int majorTickEnd = majorTickSize + pointer.Size;
-			int majorTickSizeMiddle = majorTickSize + pointer.Size / 2;
+			int majorTickStart = rectangle.Top;
+			int majorTickEnd = majorTickStart + pointer.Size;
+			int majorTickMiddle = majorTickStart + pointer.Size / 2;
 
-			int rMajorTickSize = rectangle.Bottom;
-			int rMajorTickEnd = rMajorTickSize - pointer.Size;
-			int rMajorTickSizeMiddle = rMajorTickSize - pointer.Size / 2;
+			int rMajorTickStart = rectangle.Bottom;
+			int rMajorTickEnd = rMajorTickStart - pointer.Size;
+			int rMajorTickMiddle = rMajorTickStart - pointer.Size / 2;
 
 			double tickOffset = tickPos;
 
@@ -372,19 +372,19 @@ namespace Dratalin.HMI {
 			// edge.
 			for (i = 1; i <= m_minorTickCount; ++i) {
 				tick = tickPos - i * minorTickSpace;
-				g.DrawLine(minorPen, (int)tick, majorTickSize, (int)tick, majorTickSizeMiddle);
-				g.DrawLine(minorPen, (int)tick, rMajorTickSize, (int)tick, rMajorTickSizeMiddle);
+				g.DrawLine(minorPen, (int)tick, majorTickStart, (int)tick, majorTickMiddle);
+				g.DrawLine(minorPen, (int)tick, rMajorTickStart, (int)tick, rMajorTickMiddle);
 			}
 			for (i = 0; i <= m_majorTickCount; ++i) {
 				tickOffset = tickPos + i * majorTickSpace;
-				g.DrawLine(majorPen, (int)tickOffset, majorTickSize,(int)tickOffset, majorTickEnd);
-				g.DrawLine(majorPen, (int)tickOffset, rMajorTickSize,(int)tickOffset, rMajorTickEnd);
+				g.DrawLine(majorPen, (int)tickOffset, majorTickStart,(int)tickOffset, majorTickEnd);
+				g.DrawLine(majorPen, (int)tickOffset, rMajorTickStart,(int)tickOffset, rMajorTickEnd);
 
 				double t;
 				for (int j = 1; j <= m_minorTickCount; ++j) {
 					t = tickOffset + j * minorTickSpace;
-					g.DrawLine(minorPen, (int)t,  majorTickSize,(int)t, majorTickSizeMiddle);
-					g.DrawLine(minorPen, (int)t,  rMajorTickSize,(int)t, rMajorTickSizeMiddle);
+					g.DrawLine(minorPen, (int)t,  majorTickStart,(int)t, majorTickMiddle);
+					g.DrawLine(minorPen, (int)t,  rMajorTickStart,(int)t, rMajorTickMiddle);
 				}
 				tickLabel.X = (int)(tickOffset - labelWidth / 2);
 				GraphicsHelper.DrawStringCenter(g, labelBrush, tickLabel, ticks[i], m_tickLabelFont);
