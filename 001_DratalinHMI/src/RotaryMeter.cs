@@ -321,7 +321,7 @@ namespace Dratalin.HMI
 				base.Font = value;
 				// Font sizes are scaled against 9 points, e.g. 12pt gives a ratio of 1.333 and 9pt
 				// gives 1.0.
-				GraphicsHelper.SetFontRatio((double)(base.Font.Size/9.0));
+				GraphicsHelper.SetFontRatio(base.Font.Size/9.0);
 			}
 		}
 
@@ -450,9 +450,7 @@ namespace Dratalin.HMI
 			// Format Value
 			string format = string.Format("0:f{0}", m_displayValue.Precision);
 			string nformat = "{" + format + "}";
-			string val = string.Format(nformat,value);
-			
-			return val;
+			return string.Format(nformat,value);
 		}
 		
 		protected void DrawDisplayValue(Graphics g, Rectangle rc)
