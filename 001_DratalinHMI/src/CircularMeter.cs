@@ -310,9 +310,9 @@ namespace Dratalin.HMI
 
 							// An element that fails to convert, or an empty array, keeps m_value;
 							// the average is clamped to the scale like a single value.
-							if ( !double.IsNaN ( sum / (double)len ) )
+							if ( !double.IsNaN ( sum / len ) )
 							{
-								m_value = sum / (double)len;
+								m_value = sum / len;
 								if ( m_value < (double)_scale.MinValue ) m_value = (double)_scale.MinValue;
 								if ( m_value > (double)_scale.MaxValue ) m_value = (double)_scale.MaxValue;
 							}
@@ -510,7 +510,7 @@ namespace Dratalin.HMI
 				base.Font = value;
 				// Scales fonts relative to a 9-point base. An 18-point font gives a ratio of 2.0.
 				// The ratio is passed to a shared helper, not stored per control.
-				GraphicsHelper.SetFontRatio ( (double)base.Font.Size/9d );
+				GraphicsHelper.SetFontRatio ( base.Font.Size/9d );
 			}
 		}
 
