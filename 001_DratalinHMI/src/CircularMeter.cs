@@ -209,14 +209,14 @@ namespace Dratalin.HMI
 					if ( m_BackgroundImage != null )
 						g.DrawImage ( m_BackgroundImage, controlRect, new Rectangle (0,0, m_BackgroundImage.Width, m_BackgroundImage.Height ), GraphicsUnit.Pixel );
 
-					Rectangle m_BorderRectangle = controlRect;
+					Rectangle borderRectangle = controlRect;
 
 					if ( m_BorderStyle != BorderStyle.None )
 					{
 						sBrush.Dispose();
 						sBrush = new SolidBrush(m_BorderColor);
-						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Top, m_BorderRectangle.Width, m_BorderSize);
-						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Top, m_BorderSize, m_BorderRectangle.Height);
+						g.FillRectangle(sBrush, borderRectangle.Left, borderRectangle.Top, borderRectangle.Width, m_BorderSize);
+						g.FillRectangle(sBrush, borderRectangle.Left, borderRectangle.Top, m_BorderSize, borderRectangle.Height);
                
 						if ( m_BorderStyle == BorderStyle.Fixed3D )
 						{
@@ -224,8 +224,8 @@ namespace Dratalin.HMI
 							sBrush = new SolidBrush( m_BorderShadowColor );
 						}
 
-						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Bottom - m_BorderSize, m_BorderRectangle.Width, m_BorderSize);
-						g.FillRectangle(sBrush, m_BorderRectangle.Right - m_BorderSize, m_BorderRectangle.Top + m_BorderSize, m_BorderSize, m_BorderRectangle.Height - m_BorderSize);
+						g.FillRectangle(sBrush, borderRectangle.Left, borderRectangle.Bottom - m_BorderSize, borderRectangle.Width, m_BorderSize);
+						g.FillRectangle(sBrush, borderRectangle.Right - m_BorderSize, borderRectangle.Top + m_BorderSize, m_BorderSize, borderRectangle.Height - m_BorderSize);
 					}
 
 
