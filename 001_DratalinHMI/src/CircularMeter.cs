@@ -1280,9 +1280,7 @@ namespace Dratalin.HMI
 			float x = (float)System.Math.Cos( rad );
 			float y = (float)System.Math.Sin( rad );
 
-			Point c = _scale.CenterPoint;
-
-			pnt.X = c.X + (int)(radius * x);
+			pnt.X = _scale.CenterPoint.X + (int)(radius * x);
 			pnt.Y = _scale.CenterPoint.Y + (int)(radius * y);
 
 			return pnt;
