@@ -168,8 +168,8 @@ namespace Dratalin.HMI
 					{
 						brs.Dispose();
 						brs = new SolidBrush( m_BorderColor );
-						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , fullRectangle.Width , (int)m_BorderSize );
-						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , (int)m_BorderSize , fullRectangle.Height );
+						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , fullRectangle.Width , m_BorderSize );
+						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Top , m_BorderSize , fullRectangle.Height );
 
 						if ( m_BorderStyle == System.Windows.Forms.BorderStyle.Fixed3D )
 						{
@@ -177,8 +177,8 @@ namespace Dratalin.HMI
 							brs = new SolidBrush(this.m_BorderShadowColor);
 						}
 
-						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Bottom - m_BorderSize , fullRectangle.Width , (int)m_BorderSize );
-						grfx.FillRectangle( brs , fullRectangle.Right - m_BorderSize , fullRectangle.Top + m_BorderSize , (int)m_BorderSize , fullRectangle.Height - m_BorderSize );
+						grfx.FillRectangle( brs , fullRectangle.Left , fullRectangle.Bottom - m_BorderSize , fullRectangle.Width , m_BorderSize );
+						grfx.FillRectangle( brs , fullRectangle.Right - m_BorderSize , fullRectangle.Top + m_BorderSize , m_BorderSize , fullRectangle.Height - m_BorderSize );
 					}
 
 					// A negative Inflate shrinks every side. With a border size of 1, an 80x200
