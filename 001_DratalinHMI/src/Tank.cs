@@ -1003,7 +1003,7 @@ namespace Dratalin.HMI
 			Rectangle valueRectangle = Rectangle.Empty ;
 
 			SizeF labelSize = GraphicsHelper.GetLabelSize ( g , value , m_displayValue.Font );
-			int numDigits = (int)( labelSize.Height ) + 2 ;
+			int height = (int)( labelSize.Height ) + 2 ;
 
 			valueRectangle.X = clientRectangle.X;
 				
@@ -1012,15 +1012,15 @@ namespace Dratalin.HMI
 			if ( m_caption.Visible && captionRectangle != Rectangle.Empty )
 			{
 				if ( m_caption.Placement == CaptionPlacement.Bottom )
-					valueRectangle.Y = captionRectangle.Top - numDigits;
+					valueRectangle.Y = captionRectangle.Top - height;
 				else
-					valueRectangle.Y = clientRectangle.Bottom - numDigits;
+					valueRectangle.Y = clientRectangle.Bottom - height;
 			}
 			else
-				valueRectangle.Y = clientRectangle.Bottom - numDigits;
+				valueRectangle.Y = clientRectangle.Bottom - height;
 
 			valueRectangle.Width = clientRectangle.Width;
-			valueRectangle.Height = numDigits;
+			valueRectangle.Height = height;
 
 			return valueRectangle;
 		}
@@ -1033,14 +1033,14 @@ namespace Dratalin.HMI
 		/// </summary>
 		protected Point CalculateBarPosition(double barValue)
 		{
-			double valueRange = (double)m_scale.MinValue;
+			double valueMin = (double)m_scale.MinValue;
 			double valueMax = (double)m_scale.MaxValue;
 			double barRange ;
 
 			// New bar position
-			if ( ( valueMax - valueRange ) != 0 )
+			if ( ( valueMax - valueMin ) != 0 )
 			{
-				barRange = ( barValue - valueRange ) / ( valueMax - valueRange );
+				barRange = ( barValue - valueMin ) / ( valueMax - valueMin );
 			}
 			else
 			{
