@@ -101,7 +101,7 @@ namespace Dratalin.HMI
 
 		// The value starts at the scale minimum so the first paint shows an empty bar. MinValue is
 		// a decimal and is cast to double to match the stored value.
-		m_value  = m_internalValue = (double)(decimal)m_scale.MinValue;
+		m_value  = m_internalValue = (double)m_scale.MinValue;
 		// Message.Show is a static call made once per constructed control, after the scale limits
 		// and the starting value are set.
 		Message.Show();
@@ -368,7 +368,7 @@ namespace Dratalin.HMI
 					tempValue /= iPoints;
 					if (!double.IsNaN(tempValue))
 					{
-						m_value = Math.Min(Math.Max(tempValue, (double)(decimal)m_scale.MinValue), (double)(decimal)m_scale.MaxValue);
+						m_value = Math.Min(Math.Max(tempValue, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 					}
 				}
 			}
@@ -381,13 +381,13 @@ namespace Dratalin.HMI
 					// scale shows as 100.
 					m_value = (double)System.Convert.ChangeType(value, TypeCode.Double, null);
 
-					if (m_value < (double)(decimal)m_scale.MinValue) 
+					if (m_value < (double)m_scale.MinValue) 
 					{
-						m_value = (double)(decimal)m_scale.MinValue;
+						m_value = (double)m_scale.MinValue;
 					}
-					if (m_value > (double)(decimal)m_scale.MaxValue) 
+					if (m_value > (double)m_scale.MaxValue) 
 					{
-						m_value = (double)(decimal)m_scale.MaxValue;
+						m_value = (double)m_scale.MaxValue;
 					}
 				}
 				catch
@@ -634,9 +634,9 @@ namespace Dratalin.HMI
 
                 // If the new limit falls below the current value, the value is pulled down to the
                 // limit. Raising the limit leaves the value as it is.
-                if (m_value > (double)(decimal)m_scale.MaxValue) 
+                if (m_value > (double)m_scale.MaxValue) 
 				{
-                    m_value = m_internalValue = (double)(decimal)m_scale.MaxValue;
+                    m_value = m_internalValue = (double)m_scale.MaxValue;
                 }
 
                 Refresh();
@@ -659,9 +659,9 @@ namespace Dratalin.HMI
 
                 // If the new limit rises above the current value, the value is pulled up to the
                 // limit.
-                if (m_value < (double)(decimal)m_scale.MinValue) 
+                if (m_value < (double)m_scale.MinValue) 
 				{
-                    m_value = m_internalValue = (double)(decimal)m_scale.MinValue;
+                    m_value = m_internalValue = (double)m_scale.MinValue;
                 }
 
                 Refresh();
@@ -1364,7 +1364,7 @@ namespace Dratalin.HMI
 			// scale bottom instead of dividing by zero.
 			if ((maxValue - minValue) != 0)
 			{
-				fraction = (double)((barValue - minValue) / (maxValue - minValue));
+				fraction = (barValue - minValue) / (maxValue - minValue);
 			}
 			else
 			{
