@@ -341,8 +341,8 @@ namespace Dratalin.HMI
 			{
 				return;
 			}
-			Type ptrType = value.GetType();
-			if (ptrType.IsArray)
+			Type type = value.GetType();
+			if (type.IsArray)
 			{
 				Array arrayValue = value as Array;
 				int iRank = arrayValue.Rank;
@@ -1102,18 +1102,18 @@ namespace Dratalin.HMI
 			m_scaleRectangle = drawingRectangle;
 
 			float labelSpacing;
-			SizeF captionSize = m_scale.GetMaxLabelSizeF(g);
+			SizeF labelSize = m_scale.GetMaxLabelSizeF(g);
 			if (m_scale.LabelsVisible)
 			{
 				// The scale is as wide as the widest label plus 10 percent, plus half a label
 				// height for the ticks. With labels hidden, a 2-pixel minimum is used instead.
-				labelSpacing = 1.1f * captionSize.Width;
+				labelSpacing = 1.1f * labelSize.Width;
 			}
 			else
 			{
 				labelSpacing = 2.0f;
 			}
-			m_scaleRectangle.Width = (int)(labelSpacing + 0.5 * captionSize.Height);
+			m_scaleRectangle.Width = (int)(labelSpacing + 0.5 * labelSize.Height);
 			m_scaleRectangle.Inflate(0,-7);
 
 			// reduce is the width left for the bar after the scale and a 2-pixel gap. It also sets
