@@ -1090,8 +1090,8 @@ namespace Dratalin.HMI
 			// Builds a composite format such as "{0:f2}" for a precision of 2, so 37.456 is shown
 			// as "37.46".
 			string format = string.Format("0:f{0}", m_displayValue.Precision);
-			string valueString = "{"+format+"}";
-			return string.Format(valueString, value);
+			string formatString = "{"+format+"}";
+			return string.Format(formatString, value);
 		}
 
 
