@@ -209,14 +209,14 @@ namespace Dratalin.HMI
 					if ( m_BackgroundImage != null )
 						g.DrawImage ( m_BackgroundImage, controlRect, new Rectangle (0,0, m_BackgroundImage.Width, m_BackgroundImage.Height ), GraphicsUnit.Pixel );
 
-					Rectangle m_BorderRectangle = controlRect;
+					Rectangle borderRectangle = controlRect;
 
 					if ( m_BorderStyle != BorderStyle.None )
 					{
 						sBrush.Dispose();
 						sBrush = new SolidBrush(m_BorderColor);
-						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Top, m_BorderRectangle.Width, m_BorderSize);
-						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Top, m_BorderSize, m_BorderRectangle.Height);
+						g.FillRectangle(sBrush, borderRectangle.Left, borderRectangle.Top, borderRectangle.Width, m_BorderSize);
+						g.FillRectangle(sBrush, borderRectangle.Left, borderRectangle.Top, m_BorderSize, borderRectangle.Height);
                
 						if ( m_BorderStyle == BorderStyle.Fixed3D )
 						{
@@ -224,8 +224,8 @@ namespace Dratalin.HMI
 							sBrush = new SolidBrush( m_BorderShadowColor );
 						}
 
-						g.FillRectangle(sBrush, m_BorderRectangle.Left, m_BorderRectangle.Bottom - m_BorderSize, m_BorderRectangle.Width, m_BorderSize);
-						g.FillRectangle(sBrush, m_BorderRectangle.Right - m_BorderSize, m_BorderRectangle.Top + m_BorderSize, m_BorderSize, m_BorderRectangle.Height - m_BorderSize);
+						g.FillRectangle(sBrush, borderRectangle.Left, borderRectangle.Bottom - m_BorderSize, borderRectangle.Width, m_BorderSize);
+						g.FillRectangle(sBrush, borderRectangle.Right - m_BorderSize, borderRectangle.Top + m_BorderSize, m_BorderSize, borderRectangle.Height - m_BorderSize);
 					}
 
 
@@ -310,9 +310,9 @@ namespace Dratalin.HMI
 
 							// An element that fails to convert, or an empty array, keeps m_value;
 							// the average is clamped to the scale like a single value.
-							if ( !double.IsNaN ( sum / (double)len ) )
+							if ( !double.IsNaN ( sum / len ) )
 							{
-								m_value = sum / (double)len;
+								m_value = sum / len;
 								if ( m_value < (double)_scale.MinValue ) m_value = (double)_scale.MinValue;
 								if ( m_value > (double)_scale.MaxValue ) m_value = (double)_scale.MaxValue;
 							}
@@ -510,7 +510,7 @@ namespace Dratalin.HMI
 				base.Font = value;
 				// Scales fonts relative to a 9-point base. An 18-point font gives a ratio of 2.0.
 				// The ratio is passed to a shared helper, not stored per control.
-				GraphicsHelper.SetFontRatio ( (double)base.Font.Size/9d );
+				GraphicsHelper.SetFontRatio ( base.Font.Size/9d );
 			}
 		}
 
@@ -1280,9 +1280,7 @@ namespace Dratalin.HMI
 			float x = (float)System.Math.Cos( rad );
 			float y = (float)System.Math.Sin( rad );
 
-			Point c = _scale.CenterPoint;
-
-			pnt.X = c.X + (int)(radius * x);
+			pnt.X = _scale.CenterPoint.X + (int)(radius * x);
 			pnt.Y = _scale.CenterPoint.Y + (int)(radius * y);
 
 			return pnt;

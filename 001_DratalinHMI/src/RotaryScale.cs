@@ -184,26 +184,24 @@ namespace Dratalin.HMI {
 			
 
 			// background
-			SolidBrush bgBrush = new SolidBrush(m_backColor);
 			// ControlRef must be set before drawing, since its Site is read here.
 			GradientHelper.FillGradientRectangle(g, rectangle, m_backColor ,m_BackgroundGradientColor, m_BackgroundGradient, ControlRef.Site); 
 
 		    // border
-			Pen borderShadowPen =new Pen(borderColor);
+			Pen borderPen =new Pen(borderColor);
 			// The top and left edges take borderColor and the bottom and right take
 			// borderShadowColor, which gives a raised edge.
-			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Top, rectangle.Right, rectangle.Top);
-			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Top, rectangle.Left, rectangle.Bottom);
-			borderShadowPen.Dispose();
-			borderShadowPen = new Pen(borderShadowColor);
-			g.DrawLine(borderShadowPen, rectangle.Left, rectangle.Bottom, rectangle.Right, rectangle.Bottom);
-			g.DrawLine(borderShadowPen, rectangle.Right, rectangle.Top, rectangle.Right, rectangle.Bottom);
+			g.DrawLine(borderPen, rectangle.Left, rectangle.Top, rectangle.Right, rectangle.Top);
+			g.DrawLine(borderPen, rectangle.Left, rectangle.Top, rectangle.Left, rectangle.Bottom);
+			borderPen.Dispose();
+			borderPen = new Pen(borderShadowColor);
+			g.DrawLine(borderPen, rectangle.Left, rectangle.Bottom, rectangle.Right, rectangle.Bottom);
+			g.DrawLine(borderPen, rectangle.Right, rectangle.Top, rectangle.Right, rectangle.Bottom);
 			// Shrinking by one pixel on each side keeps ticks and labels from painting over the
 			// border.
 			rectangle.Inflate(-1,-1);
 
-			bgBrush.Dispose();
-			borderShadowPen.Dispose();
+			borderPen.Dispose();
 
 			// save clip and set new
 			Region oldClip = g.Clip;
@@ -228,7 +226,7 @@ namespace Dratalin.HMI {
 			double offset = 0;
 			// Each major tick owns Height / MajorTickCount pixels, so a count of zero divides by
 			// zero and the minor tick loops below run on infinite spacing.
-			double majorTickSpace = (double)rectangle.Height / (double)m_majorTickCount;
+			double majorTickSpace = (double)rectangle.Height / m_majorTickCount;
 			// The cast truncates toward zero, so negative values round up to the tick nearer zero;
 			// with increment 10, value 23 gives tickNum 2 and value -23 gives -2.
 			int tickNum = (int)(value / m_majorTickIncrement);
@@ -248,7 +246,7 @@ namespace Dratalin.HMI {
 			// The first label sits half the visible ticks below the current tick, for example
 			// tickNum 2, count 5 and increment 10 give start 20 - 2 * 10 = 0, so labels read 0 to
 			// 50.
-			double start = tickNum * m_majorTickIncrement - ((int) m_majorTickCount / 2)* m_majorTickIncrement;
+			double start = tickNum * m_majorTickIncrement - (m_majorTickCount / 2)* m_majorTickIncrement;
 			// This builds a format such as "{0:f2}" from LabelPrecision; a negative precision
 			// yields a format string that string.Format rejects.
 			string label = string.Format("0:f{0}", m_labelPrecision);
@@ -268,19 +266,19 @@ namespace Dratalin.HMI {
 			double tickPos = rectangle.Bottom + offset;
 			
 			// major ticks
-			int majorTickSize = rectangle.Left;
+			int majorTickStart = rectangle.Left;
 			// Ticks are as long as the pointer and minor ticks half as long, drawn inward from
 			// both the left and right edges.
-			int majorTickEnd = majorTickSize + pointer.Size;
-			int majorTickSizeMiddle = majorTickSize + pointer.Size / 2;
+			int majorTickEnd = majorTickStart + pointer.Size;
+			int majorTickMiddle = majorTickStart + pointer.Size / 2;
 
-			int rMajorTickSize = rectangle.Right;
-			int rMajorTickEnd = rMajorTickSize - pointer.Size;
-			int rMajorTickSizeMiddle = rMajorTickSize - pointer.Size / 2;
+			int rMajorTickStart = rectangle.Right;
+			int rMajorTickEnd = rMajorTickStart - pointer.Size;
+			int rMajorTickMiddle = rMajorTickStart - pointer.Size / 2;
 
 			double tickOffset = tickPos;
 
-			Rectangle tickLabel = new Rectangle(majorTickSize,0,rectangle.Width,(int)labelHeight);
+			Rectangle tickLabel = new Rectangle(majorTickStart,0,rectangle.Width,(int)labelHeight);
 			double tick;
 
 			Pen majorPen = new Pen(m_majorTickColor);
@@ -291,20 +289,20 @@ namespace Dratalin.HMI {
 			// edge, where the loop below would leave none.
 			for (i = 1; i <= m_minorTickCount; ++i) {
 				tick = tickPos + i * minorTickSpace;
-				g.DrawLine(minorPen, majorTickSize, (int)tick, majorTickSizeMiddle, (int)tick);
-				g.DrawLine(minorPen, rMajorTickSize, (int)tick, rMajorTickSizeMiddle, (int)tick);
+				g.DrawLine(minorPen, majorTickStart, (int)tick, majorTickMiddle, (int)tick);
+				g.DrawLine(minorPen, rMajorTickStart, (int)tick, rMajorTickMiddle, (int)tick);
 			}
 			for (i = 0; i <= m_majorTickCount; ++i) {
 				// Screen Y grows downward, so higher values are drawn further up the rectangle.
 				tickOffset = tickPos - i * majorTickSpace;
-				g.DrawLine(majorPen, majorTickSize, (int)tickOffset, majorTickEnd, (int)tickOffset);
-				g.DrawLine(majorPen, rMajorTickSize, (int)tickOffset, rMajorTickEnd, (int)tickOffset);
+				g.DrawLine(majorPen, majorTickStart, (int)tickOffset, majorTickEnd, (int)tickOffset);
+				g.DrawLine(majorPen, rMajorTickStart, (int)tickOffset, rMajorTickEnd, (int)tickOffset);
 
 				double t;
 				for (int j = 1; j <= m_minorTickCount; ++j) {
 					t = tickOffset - j * minorTickSpace;
-					g.DrawLine(minorPen, majorTickSize, (int)t, majorTickSizeMiddle, (int)t);
-					g.DrawLine(minorPen, rMajorTickSize, (int)t, rMajorTickSizeMiddle, (int)t);
+					g.DrawLine(minorPen, majorTickStart, (int)t, majorTickMiddle, (int)t);
+					g.DrawLine(minorPen, rMajorTickStart, (int)t, rMajorTickMiddle, (int)t);
 				}
 				// The label box is centred vertically on its tick line.
 				tickLabel.Y = (int)(tickOffset - labelHeight / 2);
@@ -325,7 +323,7 @@ namespace Dratalin.HMI {
 			double offset = 0;
 			// The horizontal path mirrors DrawVertical with X in place of Y; values grow to the
 			// right, so the offset is subtracted from Left instead of added to Bottom.
-			double majorTickSpace = (double)rectangle.Width / (double)m_majorTickCount;
+			double majorTickSpace = (double)rectangle.Width / m_majorTickCount;
 			int tickNum = (int)(value / m_majorTickIncrement);
 			double range = value - tickNum * m_majorTickIncrement;
 			offset = range * majorTickSpace / m_majorTickIncrement;
@@ -335,7 +333,7 @@ namespace Dratalin.HMI {
 
 			// create tick point labels
 			string [] ticks = new string [m_majorTickCount + 1];
-			double start = tickNum * m_majorTickIncrement - ((int) m_majorTickCount / 2)* m_majorTickIncrement;
+			double start = tickNum * m_majorTickIncrement - (m_majorTickCount / 2)* m_majorTickIncrement;
 			string label = string.Format("0:f{0}", m_labelPrecision);
 			string format = "{" + label + "}";
 			for (int k = 0; k <= m_majorTickCount; k++) {
@@ -352,13 +350,13 @@ namespace Dratalin.HMI {
 			double tickPos = rectangle.Left - offset;
 			
 			// major ticks
-			int majorTickSize = rectangle.Top;
-			int majorTickEnd = majorTickSize + pointer.Size;
-			int majorTickSizeMiddle = majorTickSize + pointer.Size / 2;
+			int majorTickStart = rectangle.Top;
+			int majorTickEnd = majorTickStart + pointer.Size;
+			int majorTickMiddle = majorTickStart + pointer.Size / 2;
 
-			int rMajorTickSize = rectangle.Bottom;
-			int rMajorTickEnd = rMajorTickSize - pointer.Size;
-			int rMajorTickSizeMiddle = rMajorTickSize - pointer.Size / 2;
+			int rMajorTickStart = rectangle.Bottom;
+			int rMajorTickEnd = rMajorTickStart - pointer.Size;
+			int rMajorTickMiddle = rMajorTickStart - pointer.Size / 2;
 
 			double tickOffset = tickPos;
 
@@ -374,19 +372,19 @@ namespace Dratalin.HMI {
 			// edge.
 			for (i = 1; i <= m_minorTickCount; ++i) {
 				tick = tickPos - i * minorTickSpace;
-				g.DrawLine(minorPen, (int)tick, majorTickSize, (int)tick, majorTickSizeMiddle);
-				g.DrawLine(minorPen, (int)tick, rMajorTickSize, (int)tick, rMajorTickSizeMiddle);
+				g.DrawLine(minorPen, (int)tick, majorTickStart, (int)tick, majorTickMiddle);
+				g.DrawLine(minorPen, (int)tick, rMajorTickStart, (int)tick, rMajorTickMiddle);
 			}
 			for (i = 0; i <= m_majorTickCount; ++i) {
 				tickOffset = tickPos + i * majorTickSpace;
-				g.DrawLine(majorPen, (int)tickOffset, majorTickSize,(int)tickOffset, majorTickEnd);
-				g.DrawLine(majorPen, (int)tickOffset, rMajorTickSize,(int)tickOffset, rMajorTickEnd);
+				g.DrawLine(majorPen, (int)tickOffset, majorTickStart,(int)tickOffset, majorTickEnd);
+				g.DrawLine(majorPen, (int)tickOffset, rMajorTickStart,(int)tickOffset, rMajorTickEnd);
 
 				double t;
 				for (int j = 1; j <= m_minorTickCount; ++j) {
 					t = tickOffset + j * minorTickSpace;
-					g.DrawLine(minorPen, (int)t,  majorTickSize,(int)t, majorTickSizeMiddle);
-					g.DrawLine(minorPen, (int)t,  rMajorTickSize,(int)t, rMajorTickSizeMiddle);
+					g.DrawLine(minorPen, (int)t,  majorTickStart,(int)t, majorTickMiddle);
+					g.DrawLine(minorPen, (int)t,  rMajorTickStart,(int)t, rMajorTickMiddle);
 				}
 				tickLabel.X = (int)(tickOffset - labelWidth / 2);
 				GraphicsHelper.DrawStringCenter(g, labelBrush, tickLabel, ticks[i], m_tickLabelFont);

@@ -101,7 +101,7 @@ namespace Dratalin.HMI
 
 		// The value starts at the scale minimum so the first paint shows an empty bar. MinValue is
 		// a decimal and is cast to double to match the stored value.
-		m_value  = m_internalValue = (double)(decimal)m_scale.MinValue;
+		m_value  = m_internalValue = (double)m_scale.MinValue;
 		// Message.Show is a static call made once per constructed control, after the scale limits
 		// and the starting value are set.
 		Message.Show();
@@ -341,8 +341,8 @@ namespace Dratalin.HMI
 			{
 				return;
 			}
-			Type ptrType = value.GetType();
-			if (ptrType.IsArray)
+			Type type = value.GetType();
+			if (type.IsArray)
 			{
 				Array arrayValue = value as Array;
 				int iRank = arrayValue.Rank;
@@ -368,7 +368,7 @@ namespace Dratalin.HMI
 					tempValue /= iPoints;
 					if (!double.IsNaN(tempValue))
 					{
-						m_value = Math.Min(Math.Max(tempValue, (double)(decimal)m_scale.MinValue), (double)(decimal)m_scale.MaxValue);
+						m_value = Math.Min(Math.Max(tempValue, (double)m_scale.MinValue), (double)m_scale.MaxValue);
 					}
 				}
 			}
@@ -381,13 +381,13 @@ namespace Dratalin.HMI
 					// scale shows as 100.
 					m_value = (double)System.Convert.ChangeType(value, TypeCode.Double, null);
 
-					if (m_value < (double)(decimal)m_scale.MinValue) 
+					if (m_value < (double)m_scale.MinValue) 
 					{
-						m_value = (double)(decimal)m_scale.MinValue;
+						m_value = (double)m_scale.MinValue;
 					}
-					if (m_value > (double)(decimal)m_scale.MaxValue) 
+					if (m_value > (double)m_scale.MaxValue) 
 					{
-						m_value = (double)(decimal)m_scale.MaxValue;
+						m_value = (double)m_scale.MaxValue;
 					}
 				}
 				catch
@@ -634,9 +634,9 @@ namespace Dratalin.HMI
 
                 // If the new limit falls below the current value, the value is pulled down to the
                 // limit. Raising the limit leaves the value as it is.
-                if (m_value > (double)(decimal)m_scale.MaxValue) 
+                if (m_value > (double)m_scale.MaxValue) 
 				{
-                    m_value = m_internalValue = (double)(decimal)m_scale.MaxValue;
+                    m_value = m_internalValue = (double)m_scale.MaxValue;
                 }
 
                 Refresh();
@@ -659,9 +659,9 @@ namespace Dratalin.HMI
 
                 // If the new limit rises above the current value, the value is pulled up to the
                 // limit.
-                if (m_value < (double)(decimal)m_scale.MinValue) 
+                if (m_value < (double)m_scale.MinValue) 
 				{
-                    m_value = m_internalValue = (double)(decimal)m_scale.MinValue;
+                    m_value = m_internalValue = (double)m_scale.MinValue;
                 }
 
                 Refresh();
@@ -1090,8 +1090,8 @@ namespace Dratalin.HMI
 			// Builds a composite format such as "{0:f2}" for a precision of 2, so 37.456 is shown
 			// as "37.46".
 			string format = string.Format("0:f{0}", m_displayValue.Precision);
-			string valueString = "{"+format+"}";
-			return string.Format(valueString, value);
+			string formatString = "{"+format+"}";
+			return string.Format(formatString, value);
 		}
 
 
@@ -1102,18 +1102,18 @@ namespace Dratalin.HMI
 			m_scaleRectangle = drawingRectangle;
 
 			float labelSpacing;
-			SizeF captionSize = m_scale.GetMaxLabelSizeF(g);
+			SizeF labelSize = m_scale.GetMaxLabelSizeF(g);
 			if (m_scale.LabelsVisible)
 			{
 				// The scale is as wide as the widest label plus 10 percent, plus half a label
 				// height for the ticks. With labels hidden, a 2-pixel minimum is used instead.
-				labelSpacing = 1.1f * captionSize.Width;
+				labelSpacing = 1.1f * labelSize.Width;
 			}
 			else
 			{
 				labelSpacing = 2.0f;
 			}
-			m_scaleRectangle.Width = (int)(labelSpacing + 0.5 * captionSize.Height);
+			m_scaleRectangle.Width = (int)(labelSpacing + 0.5 * labelSize.Height);
 			m_scaleRectangle.Inflate(0,-7);
 
 			// reduce is the width left for the bar after the scale and a 2-pixel gap. It also sets
@@ -1364,7 +1364,7 @@ namespace Dratalin.HMI
 			// scale bottom instead of dividing by zero.
 			if ((maxValue - minValue) != 0)
 			{
-				fraction = (double)((barValue - minValue) / (maxValue - minValue));
+				fraction = (barValue - minValue) / (maxValue - minValue);
 			}
 			else
 			{
