@@ -41,9 +41,7 @@ namespace Dratalin.HMI {
 				MethodInfo info = t.GetMethod("SubComponentChanged");
 
 				if (info != null) {
-					object[] args,objArray = new object[] { this.GetType() };
-					
-					args = objArray;
+					object[] args = new object[] { this.GetType() };
 					info.Invoke(m_controlRef,args);
 				}
 			}
