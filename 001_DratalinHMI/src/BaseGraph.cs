@@ -44,7 +44,7 @@ namespace Dratalin.HMI
 		/// Called by the axes and grids (through ViComponent) when a property changes; the axis
 		/// limits that auto-scaling sets while painting ask for no second paint.
 		/// </summary>
-		public void SubComponentChanged(object sender)
+		public void SubComponentChanged(object componentType)
 		{
 			if (!m_bScaling)
 				Invalidate();
