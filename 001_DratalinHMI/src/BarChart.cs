@@ -156,7 +156,7 @@ namespace Dratalin.HMI
 				// <-- check the types and build new storage array based on dimensions
 				if(value != null)
 				{
-					Type tp = ((Object)value).GetType();
+					Type tp = value.GetType();
 
 					// the most basic structure is an array (we still need to check the rank though)
 					if(tp.IsArray)
