@@ -363,19 +363,19 @@ namespace Dratalin.HMI
 			Rectangle newClip = new Rectangle(rc.X, rc.Y, rc.Width, rc.Height);
 			g.SetClip(newClip);
 
-			Rectangle m_dRect = m_plotRectangle;
-			m_dRect.Inflate(-2, -2);
+			Rectangle plotBack = m_plotRectangle;
+			plotBack.Inflate(-2, -2);
 			
 			// background color inside the axes area
 			SolidBrush myBrush = new SolidBrush(m_plotBackground);
-			g.FillRectangle(myBrush, m_dRect);
+			g.FillRectangle(myBrush, plotBack);
 			myBrush.Dispose();
 			
 			// draw the gridlines
-			DrawGrids(g, m_dRect);
+			DrawGrids(g, plotBack);
 			Pen myPen = new Pen(this.XAxis.TickLabelColor);
 			// Outlines the plot area so its edge stays visible when bars are clipped.
-			g.DrawRectangle(myPen, m_dRect);	// needed for y < min & x > max conditons
+			g.DrawRectangle(myPen, plotBack);	// needed for y < min & x > max conditons
 			myPen.Dispose();
 
 			// tuck it in
