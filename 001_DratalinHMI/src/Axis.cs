@@ -429,7 +429,7 @@ namespace Dratalin.HMI
 			// between minor ticks.
 			float f_increment = (float) (rc.Bottom - rc.Top)/(float) i_totalDivisions;
 			float f_x = rc.X + maxLabelWidth + f_offsetFromAxis;
-			float f_width = (float) f_x + iLabelHeight/2;
+			float f_width = f_x + iLabelHeight/2;
 
 			Pen penMinorTick = new Pen(m_minorTickColor);
 
