@@ -424,7 +424,7 @@ namespace Dratalin.HMI
 			// calculate the label width
 			float maxLabelWidth = GetMaxLabelSize(g);
 
-			float f_xbegin = rc.Top;
+			float f_y = rc.Top;
 			// Example: a 200 pixel tall rectangle with 20 divisions gives a 10 pixel spacing
 			// between minor ticks.
 			float f_increment = (float) (rc.Bottom - rc.Top)/(float) i_totalDivisions;
@@ -439,14 +439,14 @@ namespace Dratalin.HMI
 
 			for (i=0; i<i_totalDivisions; i++)
 			{
-				m_minorTickYValues[i] = f_xbegin; // store off the position of this tick
+				m_minorTickYValues[i] = f_y; // store off the position of this tick
 
-				g.DrawLine(penMinorTick, (int) f_x, (int) f_xbegin, (int) f_width, (int) f_xbegin);
-				f_xbegin += f_increment;
+				g.DrawLine(penMinorTick, (int) f_x, (int) f_y, (int) f_width, (int) f_y);
+				f_y += f_increment;
 			}
 
 			f_increment = (float)(rc.Bottom - rc.Top)/(float)i_majorDivisions;
-			f_xbegin = rc.Top;
+			f_y = rc.Top;
 			f_x = rc.X + maxLabelWidth + f_offsetFromAxis;
 			// Major ticks are a full label height long, minor ticks only half of it.
 			f_width = (f_x + iLabelHeight - 1);
@@ -461,17 +461,17 @@ namespace Dratalin.HMI
 			// position.
 			for (i=0; i<=i_majorDivisions; i++)
 			{
-				m_majorTickYValues[i] = f_xbegin; // store off the position of this tick
+				m_majorTickYValues[i] = f_y; // store off the position of this tick
 
-				g.DrawLine(penMajorTick, (int) f_x,  (int) f_xbegin, (int) f_width, (int) f_xbegin);
-				f_xbegin += f_increment;
+				g.DrawLine(penMajorTick, (int) f_x,  (int) f_y, (int) f_width, (int) f_y);
+				f_y += f_increment;
 			}
 			// draw the axis with the minor tick color
 			g.DrawLine(penMinorTick, (int) f_x, rc.Top, (int) f_x, rc.Bottom);
 
 			// Labels go from the bottom (MinValue) upward, so the first label is centered on the
 			// bottom tick.
-			f_xbegin = (float) rc.Bottom - iLabelHeight/2;
+			f_y = (float) rc.Bottom - iLabelHeight/2;
 			f_x = rc.X + f_offsetFromAxis;
 
 			SolidBrush sb = new SolidBrush(TickLabelColor);
@@ -483,7 +483,7 @@ namespace Dratalin.HMI
 				
 				string label = tl.Label;
 				
-				Rectangle labelRectangle = new Rectangle((int) f_x, (int) f_xbegin, (int) maxLabelWidth, iLabelHeight);
+				Rectangle labelRectangle = new Rectangle((int) f_x, (int) f_y, (int) maxLabelWidth, iLabelHeight);
 				
 				// Shifts the label one pixel left so right-aligned text does not touch the tick
 				// line.
@@ -494,7 +494,7 @@ namespace Dratalin.HMI
 					label, 
 					m_font);
 
-				f_xbegin -= f_increment;
+				f_y -= f_increment;
 			}
 
 			// add the units string, vertically
