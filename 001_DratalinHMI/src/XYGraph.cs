@@ -428,17 +428,15 @@ namespace Dratalin.HMI
 						if(m_yValues[iArray].Visible)
 						{
 							// Starting point of the trace
-							float y = plotRect.X + xPixelsPerUnit * ((float)m_xValues[0] - (float)m_xAxis.MinValue);
+							float currentX = plotRect.X + xPixelsPerUnit * ((float)m_xValues[0] - (float)m_xAxis.MinValue);
 							// Screen Y grows downward, so the scaled value is subtracted from the
 							// bottom edge.
-							float x = plotRect.Bottom - (yPixelsPerUnit * ((float)m_yValues[iArray].Data[0] - (float)m_yAxis.MinValue));
+							float currentY = plotRect.Bottom - (yPixelsPerUnit * ((float)m_yValues[iArray].Data[0] - (float)m_yAxis.MinValue));
 							Color penColor = m_yValues[iArray].Color;
 
 							// Now draw the lines
-							float currentX = y;
-							float currentY = x;
 							// Use a pen to draw
-							using(Pen replacementPen = new Pen(penColor))
+							using(Pen tracePen = new Pen(penColor))
 							{
 								for(int i = 1; i < iMinCount; i++)
 								{
@@ -450,7 +448,7 @@ namespace Dratalin.HMI
 									currentY = plotRect.Bottom - (yPixelsPerUnit * ((float)m_yValues[iArray].Data[i] - (float)m_yAxis.MinValue));
 									Point xy2 = new Point((int)currentX, (int)currentY);
 
-									g.DrawLine(replacementPen, xy1.X, xy1.Y, xy2.X, xy2.Y);
+									g.DrawLine(tracePen, xy1.X, xy1.Y, xy2.X, xy2.Y);
 								}
 							}
 						}	// End plot is visible
