@@ -202,7 +202,6 @@ namespace Dratalin.HMI {
             if ((e.Button == System.Windows.Forms.MouseButtons.Left) && (this.BufferSize > this.DisplaySize)) {
                 int x = e.X;
                 int y = e.Y;
-                Point p = new Point(x, y);
                 Rectangle r = new Rectangle(x, y, 1, 1);
                 if (this.XRectangle.Contains(r)) {
                     if (this.m_bHistoryMode) {
