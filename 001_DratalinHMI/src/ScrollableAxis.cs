@@ -90,7 +90,7 @@ namespace Dratalin.HMI
 
 		#region Methods
 
-		// draw routine for Scrollable axis to be called by ScrollableMeter
+		// draw routine for Scrollable axis to be called by StripChart
 		internal virtual void Draw(System.Drawing.Graphics g, System.Drawing.Rectangle rc, System.Collections.Hashtable majorTickTable, System.Collections.Hashtable minorTickTable)
 		{
 			if (m_placement == AxisPlacement.Left)
