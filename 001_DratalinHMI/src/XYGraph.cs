@@ -72,17 +72,17 @@ namespace Dratalin.HMI
             if (!m_exceptionNotification.Flag)
             {
                 // Figure out what need to be redrawn
-                Rectangle r = m_plotRectangle;	// Start with the plot area
+                Rectangle area = m_plotRectangle;	// Start with the plot area
 
                 // Look for changes to the horizontal axis
                 if (m_xAxis.m_bRedraw)
                 {
                     m_xAxis.m_bRedraw = false;
-                    Rectangle r2 = m_xAxisRectangle;
+                    Rectangle xRect = m_xAxisRectangle;
                     // The X axis rectangle is widened by 20 px on each side, so anything drawn
                     // past its ends is repainted too.
-                    r2.Inflate(20, 0);
-                    r = Rectangle.Union(r, r2);
+                    xRect.Inflate(20, 0);
+                    area = Rectangle.Union(area, xRect);
                 }
 
                 // I have to repaint everything if autoscaling is enabled because I don't know which values changed.
@@ -91,19 +91,19 @@ namespace Dratalin.HMI
                     m_yAxis.m_bRedraw = false;
 
                     // Handle the Y axis (inflated so it merges over the top)
-                    Rectangle r3 = m_yAxisRectangle;
+                    Rectangle yRect = m_yAxisRectangle;
                     // Inflate grows the rectangle 10 px at the top and 10 px at the bottom. Moving
                     // it up 10 px afterwards leaves 20 px above and none below.
-                    r3.Inflate(0, 10);
-                    r3.Y -= 10;
-                    r = Rectangle.Union(r, r3);
+                    yRect.Inflate(0, 10);
+                    yRect.Y -= 10;
+                    area = Rectangle.Union(area, yRect);
 
                     // Add the x axis to patch up any overlaps
-                    r = Rectangle.Union(r, m_xAxisRectangle);
+                    area = Rectangle.Union(area, m_xAxisRectangle);
                 }
 
                 // Invalidate the invalid rectangle
-                Invalidate(r);
+                Invalidate(area);
             }
         }
 		
@@ -390,26 +390,26 @@ namespace Dratalin.HMI
 			Rectangle plotRect = PlotRectangle;
 
 			// Clip it out
-			System.Drawing.Region r = g.Clip;
-            Rectangle r2 = plotRect;
-			g.SetClip(r2);
+			System.Drawing.Region oldClip = g.Clip;
+            Rectangle plotClip = plotRect;
+			g.SetClip(plotClip);
 
 			// Fill the background with the correct color
-			Rectangle r3 = m_plotRectangle;
+			Rectangle plotBack = m_plotRectangle;
 			// The fill is inset 2 px so the border drawn afterwards is not painted over.
-			r3.Inflate(-2, -2);
+			plotBack.Inflate(-2, -2);
 			SolidBrush b = new SolidBrush(m_plotBackground);
-			g.FillRectangle(b, r3);
+			g.FillRectangle(b, plotBack);
 			b.Dispose();
 			
 			// Draw the grids on top
-			DrawGrids(g, r3);
+			DrawGrids(g, plotBack);
 
 			// Re-do the clipping
 			plotRect.Inflate(-2, -2);
 			// Series are clipped to the inset area so traces cannot cover the border.
-			Rectangle r4 = new Rectangle(plotRect.X, plotRect.Y, plotRect.Width, plotRect.Height);
-			g.SetClip(r4);
+			Rectangle traceClip = new Rectangle(plotRect.X, plotRect.Y, plotRect.Width, plotRect.Height);
+			g.SetClip(traceClip);
 
 			if ((m_xValues != null) & (m_yValues != null))
 			{
@@ -457,14 +457,14 @@ namespace Dratalin.HMI
 			}
 
 			// Draw in the overlaps to make it look interesting
-			g.SetClip(r2);
+			g.SetClip(plotClip);
 			Pen rectPen = new Pen(XAxis.TickLabelColor);
-			g.DrawRectangle(rectPen, r3);
+			g.DrawRectangle(rectPen, plotBack);
 			rectPen.Dispose();
 
 			// Restore the clip
-			g.Clip = r;
-			r.Dispose();
+			g.Clip = oldClip;
+			oldClip.Dispose();
 
 			// Store this to take care of the image in the design window
 			PlotRectangle = plotRect;	
