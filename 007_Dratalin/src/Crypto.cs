@@ -137,7 +137,7 @@ namespace Dratalin
 				if (!CryptoApi.CryptHashData(hHash, buffer, (uint)buffer.Length, 0))
 					Failed("CryptHashData");
 
-				if (!CryptoApi.CryptDeriveKey(hProv, CryptoApi.CALG_RC2, hHash, 1, ref hcryptKey))
+				if (!CryptoApi.CryptDeriveKey(hProv, CryptoApi.CALG_RC2, hHash, CryptoApi.CRYPT_EXPORTABLE, ref hcryptKey))
 					Failed("CryptDeriveKey");
 
 			}
