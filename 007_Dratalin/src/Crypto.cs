@@ -151,7 +151,7 @@ namespace Dratalin
 
 		static public byte[] CreateHash(string passphrase, byte[] data, string provider, uint type)
 		{
-			byte[]	key		= null;
+			byte[]	hashValue	= null;
 			IntPtr	hProv   = IntPtr.Zero;
 
 			try
@@ -159,7 +159,7 @@ namespace Dratalin
 				if (!CryptoApi.CryptAcquireContext(ref hProv, null, provider, type, CryptoApi.CRYPT_VERIFYCONTEXT))
 					Failed("CryptAcquireContext");
 				
-				key = CreateHash(hProv, data);
+				hashValue = CreateHash(hProv, data);
 			}
 			finally
 			{
@@ -167,7 +167,7 @@ namespace Dratalin
 					CryptoApi.CryptReleaseContext(hProv, 0);
 			}
 
-			return key;
+			return hashValue;
 		}
 
 		static private byte[] CreateHash(IntPtr hProv, byte[] data)
