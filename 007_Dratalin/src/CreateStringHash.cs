@@ -45,8 +45,8 @@ namespace Dratalin
 			if (m_Input == "")
 				return null;
 
-			UTF8Encoding aen = new UTF8Encoding();
-			byte[] data = aen.GetBytes(m_Input);
+			UTF8Encoding encoding = new UTF8Encoding();
+			byte[] data = encoding.GetBytes(m_Input);
 			byte[] ret = Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
 			return ret;
 		}

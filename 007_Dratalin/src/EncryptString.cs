@@ -59,8 +59,8 @@ namespace Dratalin
 			if (m_Input == "")
 			return null;
 
-			UTF8Encoding aen = new UTF8Encoding();
-			byte[] data = aen.GetBytes(m_Input);
+			UTF8Encoding encoding = new UTF8Encoding();
+			byte[] data = encoding.GetBytes(m_Input);
 			byte[] ret = Crypto.Encrypt(m_Password, data, m_Provider, (uint)m_ProviderType);
 			if (ret != null && m_SaveToFile == true && m_DestinationFile != "" )
 			{
