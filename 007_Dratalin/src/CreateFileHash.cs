@@ -54,8 +54,7 @@ namespace Dratalin
 				fs.Read( data, 0, (int)fs.Length );
 			}
 
-			byte[] ret = Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
-			return ret;
+			return Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
 		}
 	}
 }

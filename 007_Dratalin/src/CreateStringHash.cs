@@ -47,8 +47,7 @@ namespace Dratalin
 
 			UTF8Encoding encoding = new UTF8Encoding();
 			byte[] data = encoding.GetBytes(m_Input);
-			byte[] ret = Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
-			return ret;
+			return Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
 		}
 	}
 }
