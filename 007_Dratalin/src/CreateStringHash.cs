@@ -45,10 +45,9 @@ namespace Dratalin
 			if (m_Input == "")
 				return null;
 
-			UTF8Encoding aen = new UTF8Encoding();
-			byte[] data = aen.GetBytes(m_Input);
-			byte[] ret = Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
-			return ret;
+			UTF8Encoding encoding = new UTF8Encoding();
+			byte[] data = encoding.GetBytes(m_Input);
+			return Crypto.CreateHash(m_Password, data, m_Provider, (uint)m_ProviderType);
 		}
 	}
 }
